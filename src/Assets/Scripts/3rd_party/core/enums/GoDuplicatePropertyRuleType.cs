@@ -1,0 +1,9 @@
+/// <summary>
+/// Duplicate rule types.
+/// </summary>
+public enum GoDuplicatePropertyRuleType
+{
+	None,
+	RemoveRunningProperty,
+	DontAddCurrentProperty
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Log level.
+/// </summary>
+public enum GoLogLevel
+{
+	None,
+	Info,
+	Warn,
+	Error,
+}

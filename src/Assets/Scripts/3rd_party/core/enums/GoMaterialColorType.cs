@@ -1,0 +1,10 @@
+/// <summary>
+/// Material color type.
+/// </summary>
+public enum GoMaterialColorType
+{
+	Color,
+	SpecColor,
+	Emission,
+	ReflectColor,
+}

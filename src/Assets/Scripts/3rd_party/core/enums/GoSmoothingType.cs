@@ -1,0 +1,8 @@
+/// <summary>
+/// Smoothing type.
+/// </summary>
+public enum GoSmoothingType
+{
+	Lerp,
+	Slerp,
+}

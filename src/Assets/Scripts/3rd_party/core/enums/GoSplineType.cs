@@ -1,0 +1,10 @@
+/// <summary>
+/// Spline type.
+/// </summary>
+public enum GoSplineType
+{
+	StraightLine,
+	QuadraticBezier,
+	CubicBezier,
+	CatmullRom,
+}

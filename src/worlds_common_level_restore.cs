@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class worlds_common_script_level_restore : MonoBehaviour 
+{
+}
