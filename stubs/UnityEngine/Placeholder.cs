@@ -1,0 +1,4 @@
+// Engine stand-in for UnityEngine: placeholder until the engine types land.
+namespace UnityEngine
+{
+}
