@@ -153,7 +153,7 @@ public class menu_world_select_map_player_icon : MonoBehaviour
     
     	menus_world_select_map_script script = (menus_world_select_map_script)GameObject.Find("map").GetComponent( "menus_world_select_map_script" );
 
-      if (script.m_lock_worlds && game_manager.get_current_world() > script.m_max_world_unlock)
+      if (script.m_lock_worlds && (int)game_manager.get_current_world() > script.m_max_world_unlock)
 	    {
 		    int gameArrayIndex = (((int)game_manager.get_highest_world() -1) * 6) + ((int)game_manager.get_highest_level() - 1);
 		    transform.position = new Vector3(path[nodes[gameArrayIndex]].x, path[nodes[gameArrayIndex]].y, transform.position.z);

@@ -31,7 +31,7 @@ public class menu_world_select_map_script_seeds_button : MonoBehaviour
     menus_world_select_map_script map_script = (menus_world_select_map_script)GameObject.Find("map").transform.GetComponent("menus_world_select_map_script");
 
     //Only access the map area
-    if (map_script.current_state == menus_world_select_map_script.MAP_STATE.START)
+    if (map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE)
     {
       Application.OpenURL("http://www.playseeds.com");
     }

@@ -34,7 +34,7 @@ public class menu_world_select_map_script_sound_toggle : MonoBehaviour
     menus_world_select_map_script map_script = (menus_world_select_map_script)GameObject.Find("map").transform.GetComponent("menus_world_select_map_script");
 
     //Only access the map area
-    if (map_script.current_state == menus_world_select_map_script.MAP_STATE.START)
+    if (map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE)
     {
       //toggle the sound...
       game_manager.set_audio_music_enabled(!game_manager.get_is_audio_music_enabled(), false);

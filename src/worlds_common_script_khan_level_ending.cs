@@ -169,9 +169,9 @@ public class worlds_common_script_khan_level_ending : MonoBehaviour
 		List<game_data_manager.power_ups> power_ups_to_update = new List<game_data_manager.power_ups>();
 		List<int> power_ups_to_update_values = new List<int>();
 		
-		for (int i = 0; i < (int)(game_data_manager.power_ups.NUM); i++)
+		for (int i = 0; i < (int)(game_data_manager.power_ups.MAX); i++)
 		{
-			if (i != (int)(game_data_manager.power_ups.POWER_UP_1X))
+			if (i != (int)(game_data_manager.power_ups.LIFE))
 			{
 				power_ups_to_update.Add((game_data_manager.power_ups)i);
 				power_ups_to_update_values.Add(game_manager.get_num_power_ups_remaining(((game_data_manager.power_ups)i)));

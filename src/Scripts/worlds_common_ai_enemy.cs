@@ -451,7 +451,7 @@ public class worlds_common_ai_enemy : MonoBehaviour
 		bool AI_shou_act = false;
 
 		// player must be in idle state
-		if(m_player_script.m_current_player_state == worlds_common_player.player_state.DEFAULT)
+		if(m_player_script.m_current_player_state == worlds_common_player.player_state.IN_CANNON)
 		{
 			worlds_common_cannon t_cannon = m_player_script.attached_cannon;
 
@@ -747,7 +747,7 @@ public class worlds_common_ai_enemy : MonoBehaviour
 		{
 			if(m_current_state == enemy_state.ATTACK || m_current_state == enemy_state.PRE_ATTACK)
 			{
-				debug_velvevio.log("WARNING! Enemy playing sound when off screen " + m_transform.ToString(), debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
+				debug_velvevio.log("WARNING! Enemy playing sound when off screen " + m_transform.ToString(), false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 			}
 
 			return;
@@ -784,7 +784,7 @@ public class worlds_common_ai_enemy : MonoBehaviour
                 }
                 break;
             default:
-				debug_velvevio.log("could not find state", debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
+				debug_velvevio.log("could not find state", false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 				break;
 			}
 		}
@@ -989,7 +989,7 @@ public class worlds_common_ai_enemy : MonoBehaviour
 			{
 				if(t_path == null)
 				{
-					debug_velvevio.log("Movement path count > 0 but path is not assigned", true, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
+					debug_velvevio.log("Movement path count > 0 but path is not assigned", true, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 					continue;
 				}
 
@@ -1334,7 +1334,7 @@ public class worlds_common_ai_enemy : MonoBehaviour
 		
 		m_is_dead = true;
 		
-		game_manager.current_level_manager.display_and_add_to_score(m_transform.position, constants.SCORE_TYPE.ENEMY_KILLED);
+		game_manager.current_level_manager.display_and_add_to_score(m_transform.position, constants.SCORE_TYPE.ENEMIES);
 	}
 	#region Jumping Path
 

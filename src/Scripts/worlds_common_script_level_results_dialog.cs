@@ -265,9 +265,9 @@ public class worlds_common_script_level_results_dialog : common_script_dialog_bo
         m_max_enemy_kills = (int)(constants.ENEMY_COUNT_LEVEL_MAX[level_index]);
         m_max_collectibles = (int)(constants.COLLECTIBLE_COUNT_LEVEL_MAX[level_index]);
         m_score_earned = game_manager.get_recent_score();
-        m_coins_collected = game_manager.instance.get_recent_score_list()[(int)game_manager.score_types.COINS].Count;
-        m_enemies_killed = game_manager.instance.get_recent_score_list()[(int)game_manager.score_types.ENEMIES].Count;
-        m_collectibles_collected = game_manager.instance.get_recent_score_list()[(int)game_manager.score_types.GIFT_BOXES].Count;
+        m_coins_collected = game_manager.instance.get_recent_score_list()[(int)constants.SCORE_TYPE.COINS].Count;
+        m_enemies_killed = game_manager.instance.get_recent_score_list()[(int)constants.SCORE_TYPE.ENEMIES].Count;
+        m_collectibles_collected = game_manager.instance.get_recent_score_list()[(int)constants.SCORE_TYPE.COLLECTIBLES].Count;
 
         // stars earned
         m_stars_earned = game_manager.instance.get_num_stars_score(m_score_earned, game_manager.game_worlds.INVALID, game_manager.game_levels.INVALID);

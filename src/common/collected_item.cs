@@ -198,7 +198,7 @@ public class worlds_common_collected_item : MonoBehaviour
 
 		if (CompareTag("coin"))
 		{
-			game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.COIN);
+			game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.COINS);
 		}
 		else if (CompareTag("collectible"))
 		{

@@ -32,11 +32,11 @@ public class worlds_common_script_heart_reward : MonoBehaviour
 		int num_hearts_reward = 3;
 		switch(game_manager.get_highest_world() + 2)
 		{
-			case game_manager.game_worlds.ONE:		num_hearts_reward = 3;		break;
-			case game_manager.game_worlds.TWO:		num_hearts_reward = 4;		break;
-			case game_manager.game_worlds.THREE:	num_hearts_reward = 5;		break;
-			case game_manager.game_worlds.FOUR:		num_hearts_reward = 6;		break;
-			case game_manager.game_worlds.FIVE:		num_hearts_reward = 7;		break;
+			case game_manager.game_worlds.BAMBOO:		num_hearts_reward = 3;		break;
+			case game_manager.game_worlds.MOUNTAIN_BASE:	num_hearts_reward = 4;		break;
+			case game_manager.game_worlds.MOUNTAIN_PEAKS:	num_hearts_reward = 5;		break;
+			case game_manager.game_worlds.SKY:		num_hearts_reward = 6;		break;
+			case game_manager.game_worlds.SPACE:		num_hearts_reward = 7;		break;
 			default:								num_hearts_reward = 3;		break;
 		}
 		

@@ -61,6 +61,10 @@ public class game_manager : MonoBehaviour
     
     public player_info m_beat_me_player_db_info = new player_info();
     
+    /* width of the world the camera shows, in world units */
+    public const float GAME_WIDTH = 768.0f;
+    public const float GAME_WIDTH_HALVED = GAME_WIDTH / 2.0f;
+    
     public static float ms_foreground_offset_from_previus_level;
     public static float ms_background_offset;
     public static bool m_bg_sprites_fade;
@@ -905,7 +909,7 @@ public class game_manager : MonoBehaviour
     
     public static bool skin_owned(constants.skins skin)
     {
-        if (skin == constants.skins.DEFAULT)
+        if (skin == constants.skins.NORMAL)
             return true;
 
         return instance.m_data_manager.skin_owned(skin);

@@ -43,7 +43,7 @@ public class game_progression_manager
         }
         set
         {
-            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.LIGHTNING)
+            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.SPACE)
             {
                 m_highest_available_world = value;
             }
@@ -59,7 +59,7 @@ public class game_progression_manager
         }
         set
         {
-            if (value >= game_manager.game_levels.ONE && value <= game_manager.game_levels.LILY_GARDEN)   // the highest level you can unlock is lily garden - the rest are hidden
+            if (value >= game_manager.game_levels.ONE && value <= game_manager.game_levels.SIX)   // the highest level you can unlock is lily garden - the rest are hidden
             {
                 m_highest_available_level = value;
             }
@@ -93,9 +93,9 @@ public class game_progression_manager
     {
         int level_index = 0;
         
-        if (world >= game_manager.game_worlds.BAMBOO && world <= game_manager.game_worlds.LIGHTNING)
+        if (world >= game_manager.game_worlds.BAMBOO && world <= game_manager.game_worlds.SPACE)
         {
-            if (level >= game_manager.game_levels.ONE && level <= game_manager.game_levels.LILY_GARDEN)
+            if (level >= game_manager.game_levels.ONE && level <= game_manager.game_levels.SIX)
             {
                 level_index = game_manager.get_level_index(world, level);
             }

@@ -32,7 +32,7 @@ public class menu_world_select_map_enemy : MonoBehaviour
     #region UPDATE
     private void Update()
     {
-        if(map_script.current_state != menus_world_select_map_script.map_state.normal)
+        if(map_script.current_state != menus_world_select_map_script.MAP_STATE.DONE)
         {
             if(!m_sprite.Paused)
                 m_sprite.Pause();

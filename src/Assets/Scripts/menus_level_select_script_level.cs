@@ -43,7 +43,7 @@ public class menus_level_select_script_level : MonoBehaviour
 		menus_world_select_map_script map_script = FindObjectOfType(typeof(menus_world_select_map_script)) as menus_world_select_map_script;
 		
 		//prevent premature actions
-		if(map_script.map_is_scrolling || map_script.current_state != menus_world_select_map_script.MAP_STATE.DEFAULT)
+		if(map_script.map_is_scrolling || map_script.current_state != menus_world_select_map_script.MAP_STATE.DONE)
 		{
 			return;
 		}

@@ -956,7 +956,7 @@ public class common_script_dialog_box_base : MonoBehaviour
         {
 			button_1_button_script.ButtonPressedEvent += (tk2dButton source) => {
                 play_button_press_audio();
-                store_script.play_button_press();
+                store_script.play_button_press(source);
             };
         }
 

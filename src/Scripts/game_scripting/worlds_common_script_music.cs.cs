@@ -71,6 +71,24 @@ public class worlds_common_script_music : MonoBehaviour
         m_is_current_track_is_music = true;
     }
 
+    // Invoked when the track has played through: start it again if it has stopped, and wait for its next end.
+    public void change_music()
+    {
+        if (!m_is_current_track_is_music || channel_properties_music.audio_clip == null)
+        {
+            return;
+        }
+
+        game_manager.world_audio_script.play(channel_properties_music);
+        m_music_last_changed_time = Time.timeSinceLevelLoad;
+
+        m_change_music_timer = channel_properties_music.audio_clip.length;
+        if (m_change_music_timer > 0.0f)
+        {
+            Invoke("change_music", m_change_music_timer);
+        }
+    }
+
     public void dont_destroy_on_load()
     {
         DontDestroyOnLoad(this);

@@ -57,7 +57,7 @@ public class worlds_common_script_pause_menu_button_main : MonoBehaviour
     {
 	    List<game_data_manager.power_ups> power_ups_to_update = new List<game_data_manager.power_ups>();
 	    List<int> power_ups_count_to_update = new List<int>();
-	    for (int count = 0; count < (int)game_data_manager.power_ups.NUM_POWER_UPS; ++count)
+	    for (int count = 0; count < (int)game_data_manager.power_ups.MAX; ++count)
 	    {
 		    // skip bomb
 		    if (count == (int)game_data_manager.power_ups.BOMB)

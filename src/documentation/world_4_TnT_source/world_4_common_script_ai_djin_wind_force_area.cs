@@ -75,7 +75,7 @@ public class world_4_common_script_ai_djin_wind_force_area : MonoBehaviour
 	
 	void OnTriggerStay(Collider collider_info)
 	{
-		if(collider_info.CompareTag("Player") && player_script.m_current_player_state != worlds_common_player.player_state.ON_PROPELLER && player_script.m_current_player_state != worlds_common_player.player_state.ON_DEFLECTOR)
+		if(collider_info.CompareTag("Player") && player_script.m_current_player_state != worlds_common_player.player_state.ON_PROPELLER)
 		{		
 			Vector3 pos = collider_info.gameObject.transform.position;
 			

@@ -300,7 +300,7 @@ public class world_4_common_script_ai_pink_baron : worlds_common_ai_enemy
 
 			m_is_dead = true;
 
-			game_manager.current_level_manager.display_and_add_to_score(this.transform.position, constants.SCORE_TYPE.ENEMY_KILLED);
+			game_manager.current_level_manager.display_and_add_to_score(this.transform.position, constants.SCORE_TYPE.ENEMIES);
 
 			// VG_NOTE - Create particles for muse gibs
 		

@@ -66,7 +66,7 @@ public class world_4_common_script_lightning : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision collision_info)
 	{
-		if(collision_info.gameObject.CompareTag("Player") && worlds_common_auto_pilot.sm_active == false && collision_info.gameObject.GetComponent<worlds_common_player>().GetCurrentCollider() != worlds_common_player.player_collider_state.STATE_PROTECTION)
+		if(collision_info.gameObject.CompareTag("Player") && worlds_common_auto_pilot.sm_active == false)
         {
 			debug_velvevio.log("killed by lightning.");
             worlds_common_player.flurry_death_params death_params;

@@ -212,7 +212,7 @@ public class menu_world_select_map_message_board : MonoBehaviour {
 	void Update()
 	{
 		//dont update the message board till the map is in its normal state
-		if( GameObject.Find("map").transform.GetComponent<menus_world_select_map_script>().current_state != menus_world_select_map_script.states.normal) 
+		if( GameObject.Find("map").transform.GetComponent<menus_world_select_map_script>().current_state != menus_world_select_map_script.MAP_STATE.DONE) 
 		{
 			return;
 		}

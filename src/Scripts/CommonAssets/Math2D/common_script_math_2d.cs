@@ -103,6 +103,29 @@ public class common_script_math_2d {
 		}
 	}
 
+	//intersect the ray origin + t * dir (t >= 0) with the segment a-b in the XY plane; hit is the crossing point
+	public static bool intersect_with_segment( Vector3 dir, Vector3 origin, Vector3 a, Vector3 b, out Vector2 hit )
+	{
+		hit = Vector2.zero;
+		Vector2 seg = new Vector2( b.x - a.x, b.y - a.y );
+		Vector2 to_a = new Vector2( a.x - origin.x, a.y - origin.y );
+		float denominator = dir.x * seg.y - dir.y * seg.x;
+		if( Mathf.Abs( denominator ) < 1e-6f )
+		{
+			return false;
+		}
+
+		float t = ( to_a.x * seg.y - to_a.y * seg.x ) / denominator;
+		float u = ( to_a.x * dir.y - to_a.y * dir.x ) / denominator;
+		if( t < 0 || u < 0 || u > 1 )
+		{
+			return false;
+		}
+
+		hit = new Vector2( origin.x + t * dir.x, origin.y + t * dir.y );
+		return true;
+	}
+
 	//dividend must >= divisor
 	public static int divide( float dividend, float divisor, out float remainder )
 	{

@@ -47,7 +47,7 @@ public class common_script_options : MonoBehaviour
 	void Update()
 	{
 		// Moved to Update instead of Start to fix NullReferenceException from tk2d button.
-		if ( map_script.current_state == menus_world_select_map_script.MAP_STATE.IDLE )
+		if ( map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE )
 		{
 			m_button.enabled = true;
 		}
@@ -68,7 +68,7 @@ public class common_script_options : MonoBehaviour
 		{
 			menus_world_select_map_script map_script = ( menus_world_select_map_script ) FindObjectOfType( typeof( menus_world_select_map_script ) );
 
-			if( map_script.current_state != menus_world_select_map_script.MAP_STATE.IDLE )
+			if( map_script.current_state != menus_world_select_map_script.MAP_STATE.DONE )
 			{
 				return;
 			}

@@ -73,7 +73,7 @@ public class menus_common_script_gate : MonoBehaviour
         m_touched_map_level.do_level_press();
 
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add(constants.FLURRY_PARAM_VALUES[(int)constants.FLURRY_PARAM.PURCHASE_COMPLETION],
+        dictionary.Add(constants.FLURRY_PARAM_VALUES[(int)constants.FLURRY_PARAM.PURCHASE_COMPLETED],
             constants.FLURRY_PURCHASE_COMPLETION_STATE.COMPLETED.ToString());
         dictionary.Add(constants.FLURRY_PARAM_VALUES[(int)constants.FLURRY_PARAM.PURCHASE_SCREEN],
             "gate");

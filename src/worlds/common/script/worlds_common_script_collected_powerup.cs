@@ -101,7 +101,7 @@ public class worlds_common_script_collected_powerup : MonoBehaviour
 		{
 			if (m_powerup == game_data_manager.power_ups.MAGNET)
 			{
-				if (game_manager.current_level_manager.player_script.get_player_state () == worlds_common_player.player_state.DIVING)
+				if (game_manager.current_level_manager.player_script.get_player_state () == worlds_common_player.player_state.FALLING)
 				{
 					CreateTutorialDialogAndButton();
 				}

@@ -634,7 +634,7 @@ Mathf.Abs(m_movement_paths[i].nodes[one_vert].y) < player_obj.transform.position
 
             m_is_dead = true;
 
-            game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.ENEMY_KILLED);
+            game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.ENEMIES);
 
             for (int i = 0; i < m_death_pieces.Length; ++i)
             {

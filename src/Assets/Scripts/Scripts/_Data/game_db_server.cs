@@ -13,6 +13,15 @@ public class game_db_server : MonoBehaviour
 		RETRY_AFTER_DELAY
 	}
 
+	public class scoping
+	{
+		// bits of the player info fields sent by update_player_info_on_server (see DB_FIELD_BITS)
+		public enum PLAYER_INFO_TYPE
+		{
+			SKIN = 4
+		}
+	}
+
 	public delegate void player_info_multiple_callback(List<player_info> returned_info);
 
 	public delegate void get_news_callback(string returned_info);
@@ -552,7 +561,7 @@ public class game_db_server : MonoBehaviour
 				constants.skins skins = (constants.skins)skin;
 				if (skins != constants.skins.NORMAL)
 				{
-					if (skins >= constants.skins.TOTAL)
+					if (skins >= constants.skins.NUM)
 					{
 						skins = constants.skins.NORMAL;
 					}
@@ -995,7 +1004,7 @@ public class game_db_server : MonoBehaviour
 		{
 			return;
 		}
-		int num = (int)((game_manager.get_current_world() - 1) * 6 + game_manager.get_current_level());
+		int num = ((int)game_manager.get_current_world() - 1) * 6 + (int)game_manager.get_current_level();
 		debug_velvevio.log("FINISHED LEVEL = " + num.ToString(), false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 		string text = num.ToString() + "=" + (game_manager.get_recent_score() + game_manager.instance.get_recent_bonus()).ToString();
 		List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();

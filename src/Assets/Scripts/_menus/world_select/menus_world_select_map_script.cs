@@ -20,7 +20,8 @@ public class menus_world_select_map_script : MonoBehaviour
 		GIFT_SEND_REQUEST,
 		LOGIN_PROMPT,
 		DISPLAYING_LOGO,
-		SCROLLING_MAP
+		SCROLLING_MAP,
+		FADING_TO_MAIN_MENU
 	};
 
 	private static bool m_fb_login_prompted = false;

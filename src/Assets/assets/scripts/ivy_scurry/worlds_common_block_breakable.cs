@@ -47,7 +47,7 @@ public class worlds_common_block_breakable : MonoBehaviour {
 	}
 	
 	public void smash_block() {
-		game_manager.current_level_manager.display_and_add_to_score( m_transform.position, constants.SCORE_TYPE.BREAKABLE_BLOCK );
+		game_manager.current_level_manager.display_and_add_to_score( m_transform.position, constants.SCORE_TYPE.BREAKABLES );
 		game_manager.world_audio_script.play(channle_properties);
 		this.renderer.enabled = false;
 		this.collider.enabled = false;

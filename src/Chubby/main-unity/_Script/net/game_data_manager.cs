@@ -170,7 +170,7 @@ public class game_data_manager
         }
         set
         {
-            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.COLORFUL)
+            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.SPACE)
             {
                 m_current_world = value;
             }
@@ -227,7 +227,7 @@ public class game_data_manager
         }
         set
         {
-            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.COLORFUL)
+            if (value >= game_manager.game_worlds.BAMBOO && value <= game_manager.game_worlds.SPACE)
             {
                 m_previous_world = value;
             }
@@ -556,7 +556,7 @@ public class game_data_manager
         {
             playerprefs_encrypt_int(KEY_POWERUP_COUNT_PREFIX + ((power_ups)i).ToString(), m_power_up_count[i]);
         }
-        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.COLORFUL; world++)
+        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.SPACE; world++)
         {
             string world_prefix = KEY_LEVEL_PROGRESSION_WORLD_PREFIX + (int)world + "_LEVEL_";
             for (game_manager.game_levels level = game_manager.game_levels.ONE; level <= game_manager.game_levels.SIX; level++)
@@ -640,7 +640,7 @@ public class game_data_manager
             {
                 m_power_up_count[i] = playerprefs_decrypt_int(KEY_POWERUP_COUNT_PREFIX + ((power_ups)i).ToString());
             }
-            for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.COLORFUL; world++)
+            for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.SPACE; world++)
             {
                 string world_prefix = KEY_LEVEL_PROGRESSION_WORLD_PREFIX + (int)world + "_LEVEL_";
                 for (game_manager.game_levels level = game_manager.game_levels.ONE; level <= game_manager.game_levels.SIX; level++)
@@ -765,7 +765,7 @@ public class game_data_manager
         {
             PlayerPrefs.DeleteKey(KEY_POWERUP_COUNT_PREFIX + ((power_ups)i).ToString());
         }        
-        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.COLORFUL; world++)
+        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.SPACE; world++)
         {
             string world_prefix = KEY_LEVEL_PROGRESSION_WORLD_PREFIX + (int)world + "_LEVEL_";
             for (game_manager.game_levels level = game_manager.game_levels.ONE; level <= game_manager.game_levels.SIX; level++)
@@ -838,7 +838,7 @@ public class game_data_manager
         {
             m_power_up_count[i] = 0;
         }
-        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.COLORFUL; world++)
+        for (game_manager.game_worlds world = game_manager.game_worlds.BAMBOO; world <= game_manager.game_worlds.SPACE; world++)
         {
             for (game_manager.game_levels level = game_manager.game_levels.ONE; level <= game_manager.game_levels.SIX; level++)
             {

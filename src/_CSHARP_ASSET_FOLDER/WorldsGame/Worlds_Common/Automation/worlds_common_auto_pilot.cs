@@ -107,7 +107,7 @@ public class worlds_common_auto_pilot : MonoBehaviour {
       
       return;
     }
-    if (auto_pilot_state == states.waiting_for_attach && (m_player_script.get_player_state() == worlds_common_player.player_states.attached)) {
+    if (auto_pilot_state == states.waiting_for_attach && (m_player_script.get_player_state() == worlds_common_player.player_state.IN_CANNON)) {
       start_aim();
     }
     // update the angle of the pivot

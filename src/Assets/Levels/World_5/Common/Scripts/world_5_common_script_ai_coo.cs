@@ -136,7 +136,7 @@ public class world_5_common_script_ai_coo : worlds_common_ai_enemy {
 			
 			m_is_dead = true;
 			
-			game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.ENEMY_KILLED);
+			game_manager.current_level_manager.display_and_add_to_score(transform.position, constants.SCORE_TYPE.ENEMIES);
 			
 		}
 		

@@ -67,7 +67,7 @@ public class worlds_common_script_powerup_trajectory : MonoBehaviour
 		}
 		
 		// only draw while the player is on a cannon
-		if (worlds_common_player.player_state.ON_CANNON == m_player.get_player_state())
+		if (worlds_common_player.player_state.IN_CANNON == m_player.get_player_state())
 		{
 			// if this is the first frame, init the cannon pointer
 			if(null == m_attached_cannon && null != m_player.attached_cannon)

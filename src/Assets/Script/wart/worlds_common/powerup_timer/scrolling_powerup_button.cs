@@ -42,7 +42,7 @@ public class worlds_common_script_scrolling_powerup_button : MonoBehaviour
 	private bool m_paused;
 
 	// powerup
-	private game_data_manager.power_ups m_powerup_type = game_data_manager.power_ups.INVALID_POWER_UP;
+	private game_data_manager.power_ups m_powerup_type = game_data_manager.power_ups.INVALID;
 
 	// buttons
 	private tk2dButton m_button_script;
@@ -295,7 +295,7 @@ public class worlds_common_script_scrolling_powerup_button : MonoBehaviour
 		// own that powerup or not
 		if (!m_timed_powerup_active)
 		{
-			if (game_data_manager.power_ups.INVALID_POWER_UP != m_powerup_type)
+			if (game_data_manager.power_ups.INVALID != m_powerup_type)
 			{
 				return;
 			}

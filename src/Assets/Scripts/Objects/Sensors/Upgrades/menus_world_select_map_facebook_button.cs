@@ -55,7 +55,7 @@ public class menus_world_select_map_facebook_button : MonoBehaviour
 
 	public void Update()
 	{
-		if( map_script.current_state == menus_world_select_map_script.MAP_STATE.MAIN )
+		if( map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE )
 		{
 			m_button.enabled = true;
 		} else {
@@ -65,7 +65,7 @@ public class menus_world_select_map_facebook_button : MonoBehaviour
 
 	private void handle_press_event( tk2dButton source )
 	{
-		if( map_script.current_state == menus_world_select_map_script.MAP_STATE.MAIN )
+		if( map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE )
 		{
 			game_manager.world_audio_script.play( m_channel_properties );
 			m_facebook_button_script.m_on_shutdown_delegate += handle_press_event_callback;

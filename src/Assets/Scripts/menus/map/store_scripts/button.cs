@@ -46,7 +46,7 @@ public class menus_map_store_scripts_button : MonoBehaviour
         // Make sure another store dialog hasn't been created already
         if (m_store_dialog == null && m_enabled == true)
         {
-            if (map_script.current_state != menus_world_select_map_script.MAP_STATE.MAP)
+            if (map_script.current_state != menus_world_select_map_script.MAP_STATE.DONE)
             {
                 return;
             }
@@ -61,7 +61,7 @@ public class menus_map_store_scripts_button : MonoBehaviour
     public void Update()
     {
         // Activate or deactive the menu
-        if (map_script.current_state == menus_world_select_map_script.MAP_STATE.MAP)
+        if (map_script.current_state == menus_world_select_map_script.MAP_STATE.DONE)
         {
             m_button.enabled = true;
         }

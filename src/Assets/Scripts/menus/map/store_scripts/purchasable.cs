@@ -138,7 +138,7 @@ public class menus_map_store_scripts_purchasable : MonoBehaviour
             m_percent.gameObject.SetActive(false);
             disable();
         }
-        else if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.BUNNY)
+        else if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.NORMAL)
         {
             m_checkbox.gameObject.SetActive(true);
             m_add.SetActive(false);
@@ -205,7 +205,7 @@ public class menus_map_store_scripts_purchasable : MonoBehaviour
             && Application.isEditor == false)
         {
             if ((m_item_type != ITEM_TYPE.SKIN || (game_manager.skin_owned(m_skin) == false
-                && m_skin != constants.skins.BUNNY)))
+                && m_skin != constants.skins.NORMAL)))
             {
                 error_dialogue();
                 return false;
@@ -214,7 +214,7 @@ public class menus_map_store_scripts_purchasable : MonoBehaviour
 
         if (m_item_type == ITEM_TYPE.SKIN)
         {
-            if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.BUNNY)
+            if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.NORMAL)
             {
                 equip_skin();
                 return false;
@@ -352,7 +352,7 @@ public class menus_map_store_scripts_purchasable : MonoBehaviour
             //  2) all skins
 
             // Option 1) Single (expected) skin
-            if (pack_contents.m_skin != constants.skins.NUM && pack_contents.m_skin != constants.skins.BUNNY)
+            if (pack_contents.m_skin != constants.skins.NUM && pack_contents.m_skin != constants.skins.NORMAL)
             {
                 game_manager.add_skin(pack_contents.m_skin);
             }
@@ -510,7 +510,7 @@ public class menus_map_store_scripts_purchasable : MonoBehaviour
                 m_add.SetActive(false);
                 m_checkbox.gameObject.SetActive(true);
             }
-            else if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.BUNNY)
+            else if (game_manager.skin_owned(m_skin) || m_skin == constants.skins.NORMAL)
             {
                 enable();
                 m_add.SetActive(false);

@@ -785,7 +785,7 @@ public class menus_common_script_purchase_dialogue : common_script_dialog_box_ba
         debug_velvevio.log("PURCHASE FAILED!", false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 
         // display failure dialogue
-        GameObject dialog = game_db.instance.create_dialog_with_message(true, string.Empty, false);
+        GameObject dialog = game_db.instance.create_dialog_with_message(true, string.Empty);
         dialog.transform.position -= new Vector3(0, 0, 20);
         common_script_dialog_box_base dialog_base = dialog.GetComponent<common_script_dialog_box_base>();
         if (game_manager.current_level_manager != null)

@@ -27,7 +27,7 @@ public class world_1_level_1_script_tutorial_cannon : MonoBehaviour
 	
 	public void try_disabling_tutorial()
 	{
-		if(game_manager.current_level_manager.player_script.m_current_player_state != worlds_common_player.player_state.INTRO)
+		if(game_manager.current_level_manager.player_script.m_current_player_state != worlds_common_player.player_state.IN_CANNON)
 		{
 			m_tutorial_tap_script.stop_tutorial();
 			m_tutorial_tap_script.gameObject.SetActive(false);

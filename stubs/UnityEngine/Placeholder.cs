@@ -1,4 +1,0 @@
-// Engine stand-in for UnityEngine: placeholder until the engine types land.
-namespace UnityEngine
-{
-}
