@@ -96,6 +96,7 @@ namespace UnityEngine
 		internal object m_owner;
 
 		public Material(Shader shader) { this.shader = shader; }
+		Material() { } // the blank placeholder that a typed Resources.Load of a material with no file gives
 		public Material(Material source)
 		{
 			shader = source.shader;

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The host's part in the tests, as the example does it: a fresh start of the application with its own save folder,
+// the boot scene's objects, frames, and touches.
+public static class game_host
+{
+	// A new start of the application: no objects, a new empty save folder, no tweens, the boot scene's persistent
+	// objects (the save's secret and the main camera) in place.
+	public static void start()
+	{
+		string prefs = Path.Combine(Path.GetTempPath(), "program_tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(prefs);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
+		Engine.Reset();
+		Engine.sceneLoader = null;
+		Go.killAllTweens();
+		Time.timeScale = 1f;
+		new GameObject("data").AddComponent<common_script_data>();
+		GameObject main_camera = new GameObject("Main Camera");
+		main_camera.tag = "MainCamera";
+		main_camera.transform.position = new Vector3(0f, 0f, -300f);	// in front of the dialogs, as the scenes place it
+		main_camera.AddComponent<Camera>();
+		main_camera.AddComponent<common_script_camera>();
+	}
+
+	// The boot scene's `game` runs until the game loads the world map.
+	public static void boot()
+	{
+		new GameObject("game").AddComponent<game>();
+		Assert.True(run_until(() => Application.loadedLevelName == "world_select_map"), "the game did not load the map");
+	}
+
+	public static void run(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 1f / 60f)
+			Engine.RunFrame();
+	}
+
+	// Runs frames until the condition holds (at most max_frames); true when it held.
+	public static bool run_until(Func<bool> condition, int max_frames = 1200)
+	{
+		for (int i = 0; i < max_frames; i++)
+		{
+			if (condition())
+				return true;
+			Engine.RunFrame();
+		}
+		return condition();
+	}
+
+	// A touch on the object: down and up at its screen point, a frame each.
+	public static void press(Component target)
+	{
+		Camera camera = Camera.main;
+		Input.mousePosition = camera.WorldToScreenPoint(target.transform.position);
+		Input.SetMouseButton(0, true);
+		Engine.RunFrame();
+		Input.SetMouseButton(0, false);
+		Engine.RunFrame();
+	}
+
+	public static void no_script_errors()
+	{
+		Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.exceptions));
+	}
+}
