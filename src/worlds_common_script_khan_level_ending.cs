@@ -99,7 +99,7 @@ public class worlds_common_script_khan_level_ending : MonoBehaviour
 			{
 				game_manager.world_audio_script.add_to_queue(channle_properties_results_sting);
 			}
-			Invoke("khan_blast_off", m_sound_sting.length * .5f);
+			Invoke("khan_blast_off", m_sound_sting != null ? m_sound_sting.length * .5f : 0f);
 			
 			
 			while (bubbles_living.Count > 0)

@@ -186,7 +186,7 @@ public class worlds_common_script_coin_run : MonoBehaviour
 	
 	public void Activate()
 	{
-		if(m_coin_run_groups.Count > 0 && m_list_coins != null)
+		if(m_original_coin_run_script != null || (m_coin_run_groups.Count > 0 && m_list_coins != null))
 		{
 			if (m_original_coin_run_script != null)
 			{

@@ -229,7 +229,8 @@ public class GoTweenConfig
 		return e => set(a * (1 - e) + b * e);
 	}
 
-	// An absolute rotation turns the short way: the start angle read back is taken within 180 degrees of the end.
+	// An absolute rotation turns the short way: the start angle read back is taken within 180 degrees of the end (a half
+	// turn keeps the angle as read, so a cannon swinging from +90 to -90 passes through 0).
 	static Action<float> euler(Func<Vector3> get, Action<Vector3> set, Vector3 value, bool isRelative, bool from)
 	{
 		Vector3 start = get();
@@ -242,7 +243,8 @@ public class GoTweenConfig
 
 	static float near(float angle, float target)
 	{
-		return target + (((angle - target) % 360 + 540) % 360 - 180);
+		float d = ((angle - target) % 360 + 540) % 360 - 180;
+		return d == -180 ? angle : target + d;
 	}
 
 	static Action<float> color(Func<Color> get, Action<Color> set, Color value, bool isRelative, bool from)

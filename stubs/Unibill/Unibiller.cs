@@ -1,8 +1,10 @@
 // Stand-in for Unibill (in-app purchases). Billing is present but nobody pays: Initialise reports SUCCESS,
 // initiatePurchase answers onPurchaseCancelled on the next frame, restoreTransactions answers
-// onTransactionsRestored(true) with nothing restored, and Errors stays empty.
+// onTransactionsRestored(true), and Errors stays empty.
 // Only tests call Unibiller.test_complete_next_purchase(): the next initiatePurchase then succeeds
-// (onPurchaseComplete) and counts in GetPurchaseCount until clearTransactions.
+// (onPurchaseComplete) and counts in GetPurchaseCount until clearTransactions. The store keeps what was paid for:
+// restoreTransactions counts the paid skins (the inventory's non-consumables, constants.IAP_SKINS) again.
+// Tests call test_reset() to forget every purchase.
 // A handler added twice (the IAP manager is created again by each start of the game in one process) is kept once.
 using System;
 using System.Collections.Generic;
@@ -14,6 +16,7 @@ public static class Unibiller
 	static Action<bool> ms_transactions_restored;
 	static readonly Dictionary<string, int> ms_purchase_counts = new Dictionary<string, int>();
 	static bool ms_complete_next_purchase;
+	static readonly HashSet<string> ms_paid = new HashSet<string>();
 
 	public static event Action<UnibillState> onBillerReady { add { ms_biller_ready -= value; ms_biller_ready += value; } remove { ms_biller_ready -= value; } }
 	public static event Action<PurchasableItem> onPurchaseComplete { add { ms_purchase_complete -= value; ms_purchase_complete += value; } remove { ms_purchase_complete -= value; } }
@@ -42,6 +45,7 @@ public static class Unibiller
 		{
 			if (paid)
 			{
+				ms_paid.Add(id);
 				ms_purchase_counts[id] = GetPurchaseCount(id) + 1;
 				ms_purchase_complete?.Invoke(item);
 			}
@@ -54,7 +58,17 @@ public static class Unibiller
 
 	public static void restoreTransactions()
 	{
-		NextFrame.Call(() => ms_transactions_restored?.Invoke(true));
+		NextFrame.Call(() =>
+		{
+			foreach (string id in ms_paid)
+			{
+				if (Array.IndexOf(constants.IAP_SKINS, id) > 0)
+				{
+					ms_purchase_counts[id] = Math.Max(GetPurchaseCount(id), 1);
+				}
+			}
+			ms_transactions_restored?.Invoke(true);
+		});
 	}
 
 	public static void clearTransactions()
@@ -71,6 +85,14 @@ public static class Unibiller
 	public static void test_complete_next_purchase()
 	{
 		ms_complete_next_purchase = true;
+	}
+
+	// Tests only: no purchase was ever made.
+	public static void test_reset()
+	{
+		ms_complete_next_purchase = false;
+		ms_paid.Clear();
+		ms_purchase_counts.Clear();
 	}
 }
 

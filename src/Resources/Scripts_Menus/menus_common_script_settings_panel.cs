@@ -72,7 +72,7 @@ public class menus_common_script_settings_panel : MonoBehaviour
 			m_sprite.transform.localScale = new Vector3 (.75f, .75f, .75f);
 		}
 
-		m_title.text = locale.SETTINGS_TITLES[(int)m_button];
+		m_title.text = new string[] { locale.PAUSE_TITLES[1], locale.PAUSE_TITLES[1], locale.FACEBOOK_TITLE, locale.SETTINGS_TITLES[3], locale.RESTORE_TRANSACTIONS }[(int)m_button];
 		m_title.Commit();
 
 		if ((int)m_button == 0)

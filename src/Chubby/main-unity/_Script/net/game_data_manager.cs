@@ -490,7 +490,7 @@ public class game_data_manager
             parameters.Add(constants.FLURRY_PARAM_VALUES[0], ((int)game_manager.get_current_world()).ToString());
             parameters.Add(constants.FLURRY_PARAM_VALUES[1], ((int)game_manager.get_current_level()).ToString());
             parameters.Add(constants.FLURRY_PARAM_VALUES[4], ((int)power_up).ToString());
-            parameters.Add(constants.FLURRY_PARAM_VALUES[2], game_manager.current_level_manager.all_cannons.IndexOf(game_manager.current_level_manager.player_script.m_last_attached_cannon).ToString());
+            parameters.Add(constants.FLURRY_PARAM_VALUES[2], game_manager.current_level_manager == null ? "-1" : game_manager.current_level_manager.all_cannons.IndexOf(game_manager.current_level_manager.player_script.m_last_attached_cannon).ToString());
             if (Debug.isDebugBuild)
             {                   
                 debug_velvevio.log("------------------------POWER UP USED------------------------", false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);

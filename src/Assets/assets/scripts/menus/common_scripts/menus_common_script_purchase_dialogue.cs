@@ -673,6 +673,7 @@ public class menus_common_script_purchase_dialogue : common_script_dialog_box_ba
 
     public void cancel_purchase(PurchasableItem item_purchased)
     {
+        game_manager.iap_manager_script.reset_purchase_actions();
         gameObject.SetActive(true);
         if (game_manager.current_level_manager == null)
         {
@@ -731,6 +732,7 @@ public class menus_common_script_purchase_dialogue : common_script_dialog_box_ba
             return;
         }
 
+        game_manager.iap_manager_script.reset_purchase_actions();
         gameObject.SetActive(true);
         if (game_manager.current_level_manager == null)
         {
