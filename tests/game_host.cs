@@ -14,6 +14,7 @@ public static class game_host
 		string prefs = Path.Combine(Path.GetTempPath(), "program_tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(prefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
+		test_settings.point_the_game_server_at_this_machine();
 		Engine.Reset();
 		Engine.sceneLoader = null;
 		Go.killAllTweens();

@@ -274,7 +274,7 @@ public class game_db : UnityEngine.MonoBehaviour {
   public void get_date_from_server( get_time_callback date_callback ) {
     
     m_time_callback = date_callback;
-    m_daily_post = new HTTP.Request( game_db_server.URL_DAILY, new UnityEngine.WWWForm() );
+    m_daily_post = new HTTP.Request( game_db_server.server_url( game_db_server.URL_DAILY ), new UnityEngine.WWWForm() );
     StartCoroutine( wait_for_daily_response() );
   }
   

@@ -111,6 +111,8 @@ public class game_db_server : MonoBehaviour
 
 	private const string SERVER_URL = "https://www.game-server.example/";
 
+	public static string server_url(string url) { return url.Replace(SERVER_URL, (Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? SERVER_URL).TrimEnd('/') + "/"); } // SERVER_URL, or $GAME_SERVER_URL when set
+
 	private const string LOGIN_AUTH = "a";
 
 	private const string LOGIN_PUSH = "p";
@@ -943,7 +945,7 @@ public class game_db_server : MonoBehaviour
 		else
 		{
 			player_info.m_user_full_name = "null";
-			this.m_level_score_list.Add(player_info);
+			this.m_level_score_list = new List<player_info> { player_info };
 			game_db.instance.m_facebook_db.get_missing_friends_info_graph_query(new game_db_facebook.get_friends_callback(this.get_friend_level_scores_with_fb_callback));
 		}
 	}
@@ -1339,7 +1341,7 @@ public class game_db_server : MonoBehaviour
 			{
 				this.m_current_server_request.post_data.AddField("a", this.m_player_hash);
 			}
-			this.m_post = new HTTP.Request(this.m_current_server_request.post_url, this.m_current_server_request.post_data);
+			this.m_post = new HTTP.Request(server_url(this.m_current_server_request.post_url), this.m_current_server_request.post_data);
 			base.StartCoroutine(this.wait_for_server_response(false));
 			if (this.m_current_server_request.post_url != ms_url_login)
 			{
