@@ -57,6 +57,13 @@ public class facebook_tests : IDisposable
 		}
 	}
 
+	// What the server answers the game's invite request for Ana.
+	string invite_list()
+	{
+		using (HttpClient http = new HttpClient())
+			return http.PostAsync(m_url + "get_invite.php", new FormUrlEncodedContent(new Dictionary<string, string> { ["a"] = "token-100" })).Result.Content.ReadAsStringAsync().Result;
+	}
+
 	// Frames until the condition holds, bounded in real seconds: the server answers over the network.
 	static bool wait_for(Func<bool> condition, double seconds = 10)
 	{
@@ -161,7 +168,9 @@ public class facebook_tests : IDisposable
 	public void a_signed_in_player_logs_in_from_the_map_and_an_invite_wins_a_free_gift_spin_unless_facebook_refuses_it()
 	{
 		sign_in_on_facebook();
-		Assert.Equal("+", tell_server("100", "put_invite.php", "301"));	// the server's invite list for Ana: Dan
+		m_server.facebook_friends("100", "201", "202", "301");	// what the server learns from Facebook
+		tell_server("201", "get_utc.php", "");
+		tell_server("202", "get_utc.php", "");	// Ben and Cleo play: only Dan is invited
 		open_map();
 		game_host.press(GameObject.Find("facebook_button").GetComponent<tk2dButton>());
 		Assert.True(wait_for(() => game_db.instance.is_login()), "not logged in");
@@ -186,6 +195,7 @@ public class facebook_tests : IDisposable
 		game_host.press(invite);
 		Assert.True(wait_for(() => UnityEngine.Object.FindObjectOfType(typeof(menus_world_select_map_daily_gift_dialogue)) != null), "no free spin");
 		Assert.True(game_host.run_until(() => power_ups() > 0, 60 * 60), "the spin gave nothing");
+		Assert.True(wait_for(() => invite_list() == "+"), "Dan can be invited again");	// nobody left to invite
 		game_host.no_script_errors();
 	}
 

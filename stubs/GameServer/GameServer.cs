@@ -4,8 +4,8 @@
 // nothing to give, "-0" a refused Facebook token, "-1" a session that is no longer valid (the account logged in
 // again elsewhere), the login answers the session's hash ("*" before it for a new account). get_all, get_news,
 // get_score and get_powerup answer JSON whose numbers are strings. Facebook is not asked: the token names the player,
-// as the Facebook stand-in makes it ("token-<id>"; any other token is its own id), and every player counts as
-// everyone's friend.
+// as the Facebook stand-in makes it ("token-<id>"; any other token is its own id), every player counts as everyone's
+// friend for scores, and the friends to invite are those that the host tells it (facebook_friends).
 // Run: dotnet run --project stubs/GameServer -- <port>; tests call GameServer.start(port) and dispose what it returns.
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,7 @@ public class GameServer : IDisposable
 
 	readonly HttpListener m_listener = new HttpListener();
 	readonly Dictionary<string, player> m_players = new Dictionary<string, player>();
+	readonly Dictionary<string, string[]> m_friends = new Dictionary<string, string[]>(); // Facebook id -> friends' ids
 	// level -> event code (game_db.event_types) -> "id" or "winner,loser"
 	readonly SortedDictionary<int, Dictionary<string, List<string>>> m_news = new SortedDictionary<int, Dictionary<string, List<string>>>();
 
@@ -115,8 +116,10 @@ public class GameServer : IDisposable
 		}
 		if (path == "get_invite.php") // the one request that sends the Facebook token instead of the hash
 		{
+			// the player's Facebook friends who don't play yet and were not invited before
 			player invited_by = a == "" ? null : m_players.GetValueOrDefault(id_of(a));
-			return invited_by == null ? "-0" : invited_by.invites.Count == 0 ? "+" : string.Join(",", invited_by.invites);
+			List<string> to_invite = invited_by == null ? null : m_friends.GetValueOrDefault(invited_by.id, new string[0]).Where(x => !m_players.ContainsKey(x) && !invited_by.invites.Contains(x)).ToList();
+			return invited_by == null ? "-0" : to_invite.Count == 0 ? "+" : string.Join(",", to_invite);
 		}
 		player p = m_players.Values.FirstOrDefault(x => x.hash == a);
 		if (p == null)
@@ -185,6 +188,12 @@ public class GameServer : IDisposable
 	}
 
 	// A new session for the token's player: the old hash stops working.
+	// The friends that the real server asks Facebook for; the stand-in is told them (by a test, as it signs the player in).
+	public void facebook_friends(string id, params string[] friend_ids)
+	{
+		m_friends[id] = friend_ids;
+	}
+
 	string login(string token)
 	{
 		if (token == "")
