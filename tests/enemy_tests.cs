@@ -20,11 +20,7 @@ public class enemy_tests : IDisposable
 
 	public void Dispose()
 	{
-		Engine.sceneLoader = null;
-		Engine.Reset();
-		System.Reflection.BindingFlags private_static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-		typeof(worlds_common_cannon).GetField("ms_reset_moving_behaviors_delegates", private_static).SetValue(null, null);
-		typeof(worlds_common_collected_item).GetField("m_particle_system_properties", private_static).SetValue(null, null);
+		gameplay_scene.forget();
 		worlds_common_bump_block.m_tv_screen_material = null;
 		Apsalar.sent_events.RemoveRange(m_events_before, Apsalar.sent_events.Count - m_events_before);
 	}

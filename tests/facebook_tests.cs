@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -18,13 +17,7 @@ public class facebook_tests : IDisposable
 	// The game's server (its stand-in, on a free port), and a device with a new save that has booted the game.
 	public facebook_tests()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_server = GameServer.start(port);
-		m_url = "http://127.0.0.1:" + port + "/";
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_url);
+		m_server = game_host.start_server(out m_url);
 		game_host.start();
 		game_host.boot();
 	}

@@ -34,6 +34,18 @@ public static class game_host
 		Assert.True(run_until(() => Application.loadedLevelName == "world_select_map"), "the game did not load the map");
 	}
 
+	// The game server's stand-in on a free port of this machine, with the game pointed at it; the url it answers on.
+	public static GameServer start_server(out string url)
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		url = "http://127.0.0.1:" + port + "/";
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+		return GameServer.start(port);
+	}
+
 	public static void run(float seconds)
 	{
 		for (float t = 0f; t < seconds; t += 1f / 60f)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -19,13 +18,7 @@ public class game_server_tests : IDisposable
 
 	public game_server_tests()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_server = GameServer.start(port);
-		m_url = "http://127.0.0.1:" + port + "/";
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_url);
+		m_server = game_host.start_server(out m_url);
 		FB.test_sign_in("1001", "Ann", "Lee");
 	}
 

@@ -20,6 +20,19 @@ public static class gameplay_scene
 
 	public const float CANNON_SPACING = 600f;
 
+	// Ends the test's level: the scene goes, and so does the static state a level leaves behind (the moving platforms
+	// waiting for the next respawn, the coins' shared particle effect, the sky and foreground offsets that the results
+	// scene carries on).
+	public static void forget()
+	{
+		Engine.sceneLoader = null;
+		Engine.Reset();
+		System.Reflection.BindingFlags private_static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+		typeof(worlds_common_cannon).GetField("ms_reset_moving_behaviors_delegates", private_static).SetValue(null, null);
+		typeof(worlds_common_collected_item).GetField("m_particle_system_properties", private_static).SetValue(null, null);
+		game_manager.ms_background_offset = game_manager.ms_foreground_offset_from_previus_level = 0f;
+	}
+
 	// A start cannon, one cannon and the final cannon, CANNON_SPACING apart upwards, and a coin between the first two.
 	public static level build()
 	{

@@ -16,16 +16,9 @@ public class gameplay_tests : IDisposable
 		game_host.boot();
 	}
 
-	// Also the static state a level leaves behind: the moving platforms waiting for the next respawn, the coins' shared
-	// particle effect, and the sky and foreground offsets that the results scene carries on.
 	public void Dispose()
 	{
-		Engine.sceneLoader = null;
-		Engine.Reset();
-		System.Reflection.BindingFlags private_static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-		typeof(worlds_common_cannon).GetField("ms_reset_moving_behaviors_delegates", private_static).SetValue(null, null);
-		typeof(worlds_common_collected_item).GetField("m_particle_system_properties", private_static).SetValue(null, null);
-		game_manager.ms_background_offset = game_manager.ms_foreground_offset_from_previus_level = 0f;
+		gameplay_scene.forget();
 	}
 
 	worlds_common_player kid { get { return m_level.player; } }

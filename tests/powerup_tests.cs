@@ -16,14 +16,9 @@ public class powerup_tests : IDisposable
 
 	public void Dispose()
 	{
-		Engine.sceneLoader = null;
-		Engine.Reset();
+		gameplay_scene.forget();
 		Unibiller.test_reset();
-		System.Reflection.BindingFlags private_static = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-		typeof(worlds_common_cannon).GetField("ms_reset_moving_behaviors_delegates", private_static).SetValue(null, null);
-		typeof(worlds_common_collected_item).GetField("m_particle_system_properties", private_static).SetValue(null, null);
-		typeof(worlds_common_script_collected_powerup).GetField("ms_hud_coin_transform", private_static).SetValue(null, null);
-		game_manager.ms_background_offset = game_manager.ms_foreground_offset_from_previus_level = 0f;
+		typeof(worlds_common_script_collected_powerup).GetField("ms_hud_coin_transform", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		worlds_common_auto_pilot.sm_active = worlds_common_script_powerup_magnet.sm_active = false;
 		worlds_common_script_powerup_bomb.sm_active = worlds_common_script_powerup_disco.sm_active = false;
 	}
