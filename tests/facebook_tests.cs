@@ -57,18 +57,6 @@ public class facebook_tests : IDisposable
 			return http.PostAsync(m_url + "get_invite.php", new FormUrlEncodedContent(new Dictionary<string, string> { ["a"] = "token-100" })).Result.Content.ReadAsStringAsync().Result;
 	}
 
-	// Frames until the condition holds, bounded in real seconds: the server answers over the network.
-	static bool wait_for(Func<bool> condition, double seconds = 10)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-		{
-			Engine.RunFrame();
-			Thread.Sleep(1);
-		}
-		return condition();
-	}
-
 	static GameObject make(string name, Vector3 position, Transform parent = null)
 	{
 		GameObject go = new GameObject(name);
@@ -129,7 +117,7 @@ public class facebook_tests : IDisposable
 	static void log_in()
 	{
 		game_db.instance.facebook_login(() => game_db.instance.facebook_get_friends(null));
-		Assert.True(wait_for(() => game_db.instance.is_login()), "not logged in");
+		Assert.True(game_host.wait_for(() => game_db.instance.is_login()), "not logged in");
 	}
 
 	static common_script_dialog_box_base dialog()
@@ -166,11 +154,11 @@ public class facebook_tests : IDisposable
 		tell_server("202", "get_utc.php", "");	// Ben and Cleo play: only Dan is invited
 		open_map();
 		game_host.press(GameObject.Find("facebook_button").GetComponent<tk2dButton>());
-		Assert.True(wait_for(() => game_db.instance.is_login()), "not logged in");
+		Assert.True(game_host.wait_for(() => game_db.instance.is_login()), "not logged in");
 		facebook_user_info me = game_db.instance.m_facebook_db.user_info;
 		Assert.Equal("Ana Kid", me.m_user_full_name);
 		Assert.Equal(new[] { "Ben", "Cleo" }, Enumerable.Range(0, me.friends_count).Select(i => me.get_friend_at(i).m_user_first_name));
-		Assert.True(wait_for(() => GameObject.Find("invite_dialog") != null), "no invite dialog");
+		Assert.True(game_host.wait_for(() => GameObject.Find("invite_dialog") != null), "no invite dialog");
 		Component invite = UnityEngine.Object.FindObjectOfType(typeof(menus_common_script_facebook_invite_button)) as Component;
 		Func<int> power_ups = () => Enumerable.Range(0, (int)game_data_manager.power_ups.MAX).Sum(i => game_manager.get_num_power_ups_remaining((game_data_manager.power_ups)i));
 
@@ -178,7 +166,7 @@ public class facebook_tests : IDisposable
 		game_host.press(invite);
 		Func<common_script_dialog_box_base> message = () => UnityEngine.Object.FindObjectsOfType(typeof(common_script_dialog_box_base))
 			.Cast<common_script_dialog_box_base>().FirstOrDefault(box => box.button_1_button_script.gameObject.activeInHierarchy);
-		Assert.True(wait_for(() => message() != null), "the refused invite was not answered");
+		Assert.True(game_host.wait_for(() => message() != null), "the refused invite was not answered");
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(menus_world_select_map_daily_gift_dialogue)));
 		Assert.Equal(0, power_ups());
 		game_host.press(message().button_1_button_script);
@@ -186,9 +174,9 @@ public class facebook_tests : IDisposable
 
 		sign_in_on_facebook();
 		game_host.press(invite);
-		Assert.True(wait_for(() => UnityEngine.Object.FindObjectOfType(typeof(menus_world_select_map_daily_gift_dialogue)) != null), "no free spin");
+		Assert.True(game_host.wait_for(() => UnityEngine.Object.FindObjectOfType(typeof(menus_world_select_map_daily_gift_dialogue)) != null), "no free spin");
 		Assert.True(game_host.run_until(() => power_ups() > 0, 60 * 60), "the spin gave nothing");
-		Assert.True(wait_for(() => invite_list() == "+"), "Dan can be invited again");	// nobody left to invite
+		Assert.True(game_host.wait_for(() => invite_list() == "+"), "Dan can be invited again");	// nobody left to invite
 		game_host.no_script_errors();
 	}
 
@@ -205,7 +193,7 @@ public class facebook_tests : IDisposable
 		log_in();
 
 		game_host.press(level);
-		Assert.True(wait_for(() => UnityEngine.Object.FindObjectsOfType(typeof(menu_world_select_map_script_profile_list_panel)).Length > 0), "no scores");
+		Assert.True(game_host.wait_for(() => UnityEngine.Object.FindObjectsOfType(typeof(menu_world_select_map_script_profile_list_panel)).Length > 0), "no scores");
 		game_host.run(1f);
 		string[] rows = UnityEngine.Object.FindObjectsOfType(typeof(menu_world_select_map_script_profile_list_panel)).Cast<menu_world_select_map_script_profile_list_panel>()
 			.Select(row => row.m_player_rank.text + " " + row.transform.Find("profile_name").GetComponent<tk2dTextMesh>().text + " " + row.m_score_value.text)
@@ -270,7 +258,7 @@ public class facebook_tests : IDisposable
 		game_manager.set_current_world(game_manager.game_worlds.BAMBOO);
 		game_manager.set_current_level(game_manager.game_levels.ONE);
 		Application.LoadLevel("world_1_level_1");
-		Assert.True(wait_for(() => UnityEngine.Object.FindObjectOfType(typeof(worlds_common_hud_beatme_panel)) != null), "no beat-me panel");
+		Assert.True(game_host.wait_for(() => UnityEngine.Object.FindObjectOfType(typeof(worlds_common_hud_beatme_panel)) != null), "no beat-me panel");
 		worlds_common_hud_beatme_panel panel = (worlds_common_hud_beatme_panel)UnityEngine.Object.FindObjectOfType(typeof(worlds_common_hud_beatme_panel));
 		Assert.Equal("Cleo Cy", panel.m_profile_script.transform.Find("profile_name").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal("500", panel.m_profile_script.m_score_value.text);

@@ -64,6 +64,18 @@ public static class game_host
 		return condition();
 	}
 
+	// Frames until the condition holds, bounded in real seconds: for answers that come over the network.
+	public static bool wait_for(Func<bool> condition, double seconds = 10)
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+		{
+			Engine.RunFrame();
+			System.Threading.Thread.Sleep(1);
+		}
+		return condition();
+	}
+
 	// A touch on the object: down and up at its screen point, a frame each.
 	public static void press(Component target)
 	{

@@ -30,18 +30,6 @@ public class game_server_tests : IDisposable
 		Engine.Reset();
 	}
 
-	// Frames until the condition holds, bounded in real seconds: the answers come over the network.
-	static bool wait_for(Func<bool> condition, double seconds = 10)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-		{
-			Engine.RunFrame();
-			Thread.Sleep(1);
-		}
-		return condition();
-	}
-
 	// A device with a new save boots the game, and the player signs in (the Facebook dialog's login, then its friends
 	// request, after which the game logs into its server).
 	static void boot_and_sign_in()
@@ -61,7 +49,7 @@ public class game_server_tests : IDisposable
 		game_manager.set_best_score_for_level(game_manager.game_worlds.BAMBOO, level, score);
 		string answer = "none";
 		game_db.instance.update_current_score(response => answer = response);
-		Assert.True(wait_for(() => answer != "none"), "the score was not answered");
+		Assert.True(game_host.wait_for(() => answer != "none"), "the score was not answered");
 		return answer;
 	}
 
@@ -69,11 +57,11 @@ public class game_server_tests : IDisposable
 	public void a_score_sent_at_level_end_comes_back_on_another_device()
 	{
 		boot_and_sign_in();
-		Assert.True(wait_for(() => game_db.instance.m_server_db.is_logged_in_server), "not logged into the server");
+		Assert.True(game_host.wait_for(() => game_db.instance.m_server_db.is_logged_in_server), "not logged into the server");
 		Assert.Equal("+", finish_level(game_manager.game_levels.ONE, 1230));
 
 		boot_and_sign_in(); // another device: its login loads the account's progress from the server
-		Assert.True(wait_for(() => game_manager.get_best_score_for_level(game_manager.game_worlds.BAMBOO, game_manager.game_levels.ONE) == 1230));
+		Assert.True(game_host.wait_for(() => game_manager.get_best_score_for_level(game_manager.game_worlds.BAMBOO, game_manager.game_levels.ONE) == 1230));
 		Assert.Equal(game_manager.game_levels.TWO, game_manager.get_highest_level());
 		game_host.no_script_errors();
 	}
@@ -82,7 +70,7 @@ public class game_server_tests : IDisposable
 	public async Task a_score_refused_after_a_login_elsewhere_is_kept_offline()
 	{
 		boot_and_sign_in();
-		Assert.True(wait_for(() => game_db.instance.m_server_db.is_logged_in_server), "not logged into the server");
+		Assert.True(game_host.wait_for(() => game_db.instance.m_server_db.is_logged_in_server), "not logged into the server");
 		Assert.Equal("+", finish_level(game_manager.game_levels.ONE, 1230));
 
 		// the same account logs in on another device: the server refuses this session from now on
@@ -101,7 +89,7 @@ public class game_server_tests : IDisposable
 	{
 		m_server.Dispose();
 		boot_and_sign_in();
-		Assert.True(wait_for(() => game_manager.dont_use_server), "the game did not go offline");
+		Assert.True(game_host.wait_for(() => game_manager.dont_use_server), "the game did not go offline");
 		Assert.False(game_db.instance.m_server_db.is_logged_in_server);
 		Assert.False(FB.IsLoggedIn);
 		game_host.no_script_errors();

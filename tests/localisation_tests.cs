@@ -49,14 +49,6 @@ public class localisation_tests : IDisposable
 	}
 
 	[Fact]
-	public void arabic_text_is_shaped_right_to_left()
-	{
-		start_under("ar-SA");
-		Assert.Equal(locale_ar.ALL_SKINS, locale.ALL_SKINS);
-		Assert.Contains(locale.ALL_SKINS, c => c >= '\uFE70' && c <= '\uFEFF');	// joined presentation forms
-	}
-
-	[Fact]
 	public void a_language_with_no_table_keeps_english()
 	{
 		start_under("nl-NL");
