@@ -237,15 +237,20 @@ public static class constants
         7, 7, 7, 7, 7, 7
     };
     
-    // coins x 10 + enemies x 100 + collectibles x 50 of each level; breakables come on top
-    public static int[] SCORE_LEVEL_MAX = new int[]
+    // the points of every coin, enemy and collectible of each level; breakables come on top
+    public static int[] SCORE_LEVEL_MAX = level_score_maxima();
+    
+    private static int[] level_score_maxima()
     {
-        650, 680, 810, 840, 970, 1000,
-        1180, 1210, 1340, 1370, 1500, 1530,
-        1710, 1740, 1870, 1900, 2030, 2060,
-        2240, 2270, 2400, 2430, 2560, 2590,
-        2770, 2800, 2930, 2960, 3090, 3120
-    };
+        int[] maxima = new int[COIN_COUNT_LEVEL_MAX.Length];
+        for (int i = 0; i < maxima.Length; i++)
+        {
+            maxima[i] = COIN_COUNT_LEVEL_MAX[i] * SCORE_VALUES[(int)SCORE_TYPE.COINS]
+                + ENEMY_COUNT_LEVEL_MAX[i] * SCORE_VALUES[(int)SCORE_TYPE.ENEMIES]
+                + COLLECTIBLE_COUNT_LEVEL_MAX[i] * SCORE_VALUES[(int)SCORE_TYPE.COLLECTIBLES];
+        }
+        return maxima;
+    }
     
     // score ratios of the three stars, as in game_manager.get_num_stars_score
     public const float MINIMUM_STAR_STEP = 1e-09f;
