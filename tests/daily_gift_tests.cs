@@ -1,15 +1,10 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Job 9: the daily gift: the first map of the day spins a power-up prize, once a day.
 public class daily_gift_tests : IDisposable
 {
-	// The map's "login already offered in this process" flag, as a new process has it.
-	static readonly FieldInfo ms_login_prompted = typeof(menus_world_select_map_script).GetField("m_fb_login_prompted", BindingFlags.NonPublic | BindingFlags.Static);
-	readonly object m_login_prompted = ms_login_prompted.GetValue(null);
-
 	// An earlier session of a player who turned down Facebook, then the next start of the game.
 	public daily_gift_tests()
 	{
@@ -21,14 +16,14 @@ public class daily_gift_tests : IDisposable
 
 	public void Dispose()
 	{
-		ms_login_prompted.SetValue(null, m_login_prompted);
+		map_scene.forget();
 		Engine.Reset();
 	}
 
 	// The next start of the game up to the map with its daily gift button, and the player's tap on the logo.
 	static void start_again_and_tap_logo()
 	{
-		ms_login_prompted.SetValue(null, false);
+		map_scene.forget();	// the map's "login already offered" flag, as a new process has it
 		store_tests.start_again_on_this_device();
 		GameObject metrics = new GameObject("apsalar_metrics");
 		metrics.AddComponent<tk2dButton>();

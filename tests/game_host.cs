@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,12 +21,36 @@ public static class game_host
 		Engine.sceneLoader = null;
 		Go.killAllTweens();
 		Time.timeScale = 1f;
+		boot_scene();
+	}
+
+	// The boot scene's persistent objects: the save's secret and the main camera.
+	public static void boot_scene()
+	{
 		new GameObject("data").AddComponent<common_script_data>();
 		GameObject main_camera = new GameObject("Main Camera");
 		main_camera.tag = "MainCamera";
 		main_camera.transform.position = new Vector3(0f, 0f, -300f);	// in front of the dialogs, as the scenes place it
 		main_camera.AddComponent<Camera>();
 		main_camera.AddComponent<common_script_camera>();
+	}
+
+	// The locale's English tables as a fresh start has them, taken as the tests load, before any test changes language.
+	static FieldInfo[] ms_locale;
+	static object[] ms_english;
+
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void keep_the_english_tables()
+	{
+		ms_locale = typeof(locale).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+		ms_english = ms_locale.Select(f => f.GetValue(null)).ToArray();
+	}
+
+	// Puts the English tables back, as a new start of the application has them before locale.initialize().
+	public static void english()
+	{
+		for (int i = 0; i < ms_locale.Length; i++)
+			ms_locale[i].SetValue(null, ms_english[i]);
 	}
 
 	// The boot scene's `game` runs until the game loads the world map.

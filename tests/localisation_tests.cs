@@ -1,15 +1,10 @@
 using System;
 using System.Globalization;
-using System.Linq;
-using System.Reflection;
 using Xunit;
 
 // Job 2: locale.initialize() picks the tables of the system language.
 public class localisation_tests : IDisposable
 {
-	// The English tables of a fresh start, put back before each start.
-	static readonly FieldInfo[] ms_fields = typeof(locale).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-	static readonly object[] ms_english = ms_fields.Select(f => f.GetValue(null)).ToArray();
 	readonly CultureInfo m_culture = CultureInfo.CurrentUICulture;
 
 	public void Dispose()
@@ -20,8 +15,7 @@ public class localisation_tests : IDisposable
 
 	static void start_under(string culture)
 	{
-		for (int i = 0; i < ms_fields.Length; i++)
-			ms_fields[i].SetValue(null, ms_english[i]);
+		game_host.english();
 		CultureInfo.CurrentUICulture = new CultureInfo(culture);
 		locale.initialize();
 	}

@@ -39,21 +39,7 @@ public static class map_scene
 			game_manager.set_best_score_for_level(game_manager.game_worlds.BAMBOO, (game_manager.game_levels)(i + 1), world_1_scores[i]);
 		game_manager.save_user_data();
 		Engine.Reset();
-		new GameObject("data").AddComponent<common_script_data>();
-		GameObject main_camera = new GameObject("Main Camera");
-		main_camera.tag = "MainCamera";
-		main_camera.AddComponent<Camera>();
-		main_camera.AddComponent<common_script_camera>();
-	}
-
-	// The locale's English tables of a fresh start, put back after a test in another language.
-	static readonly FieldInfo[] ms_locale = typeof(locale).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-	static readonly object[] ms_english = ms_locale.Select(f => f.GetValue(null)).ToArray();
-
-	public static void english()
-	{
-		for (int i = 0; i < ms_locale.Length; i++)
-			ms_locale[i].SetValue(null, ms_english[i]);
+		game_host.boot_scene();
 	}
 
 	// The map's static state, as a new process has it.
@@ -314,7 +300,7 @@ public class world_map_tests : IDisposable
 		finally
 		{
 			CultureInfo.CurrentUICulture = ui;
-			map_scene.english();
+			game_host.english();
 		}
 	}
 
