@@ -75,6 +75,20 @@ public class level_select_tests : IDisposable
 	}
 
 	[Fact]
+	public void an_energy_back_after_its_20_minutes_leaves_the_timer_counting_the_rest_to_the_next()
+	{
+		game_manager.energy = 2;	// two used, the last 25 minutes ago: one is back, the next comes in 15 minutes
+		game_manager.last_energy_date = DateTime.Now.AddMinutes(-25).ToString();
+		DateTime last_used = DateTime.Parse(game_manager.last_energy_date);
+		on_the_map();
+		Assert.True(game_host.wait_for(() => game_manager.energy == 1), "no energy came back");
+		game_host.run(0.1f);
+		Assert.Matches("^1[45]:", map_scene.child<tk2dTextMesh>(GameObject.Find("map_energy").transform, "time").text);
+		Assert.InRange(DateTime.Parse(game_manager.last_energy_date) - last_used, TimeSpan.FromSeconds(1199), TimeSpan.FromSeconds(1201));	// the count starts when the first came back
+		game_host.no_script_errors();
+	}
+
+	[Fact]
 	public void without_energy_a_level_asks_to_revive_instead_of_loading()
 	{
 		game_manager.energy = 3;

@@ -146,7 +146,7 @@ public class menus_world_select_map_script_energy : MonoBehaviour
             m_time_text.text = new_time.ToString("mm:ss");
             m_time_text.Commit();
 
-            game_manager.last_energy_date = System.DateTime.Now.Add(m_time_difference).ToString();
+            game_manager.last_energy_date = System.DateTime.Now.Add(m_time_difference).Add(time_remaining).AddMinutes(-m_minutes_per_energy).ToString();
             game_manager.save_user_data();
         }
         else
