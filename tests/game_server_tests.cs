@@ -67,6 +67,26 @@ public class game_server_tests : IDisposable
 	}
 
 	[Fact]
+	public void a_skin_bought_in_the_store_is_worn_on_another_device()
+	{
+		boot_and_sign_in();
+		Assert.True(game_host.wait_for(() => game_db.instance.m_server_db.is_logged_in_server), "not logged into the server");
+		store_tests.open_map();
+		menus_common_script_purchase_dialogue row = store_tests.open_store_at("skin_tab");
+		Unibiller.test_complete_next_purchase();
+		game_host.press(row.button_1_button_script);
+		game_host.run(0.5f);
+		constants.skins bought = game_manager.skin_equipped;
+		Assert.NotEqual(constants.skins.NORMAL, bought);
+		System.Collections.ICollection queue = (System.Collections.ICollection)typeof(game_db_server).GetField("m_request_queue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game_db.instance.m_server_db);
+		Assert.True(game_host.wait_for(() => queue.Count == 0), "the purchase's requests were not answered");
+
+		boot_and_sign_in();
+		Assert.True(game_host.wait_for(() => game_manager.skin_equipped == bought), "the other device does not wear the skin");
+		game_host.no_script_errors();
+	}
+
+	[Fact]
 	public async Task a_score_refused_after_a_login_elsewhere_is_kept_offline()
 	{
 		boot_and_sign_in();

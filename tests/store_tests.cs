@@ -54,7 +54,7 @@ public class store_tests : IDisposable
 	}
 
 	// Opens the store from the map's button, picks a tab and gives the row in front of the player.
-	static menus_common_script_purchase_dialogue open_store_at(string tab)
+	internal static menus_common_script_purchase_dialogue open_store_at(string tab)
 	{
 		game_host.press(GameObject.Find("store_button").GetComponent<tk2dButton>());
 		Assert.NotNull(GameObject.Find("map_store_dialogue"));

@@ -601,9 +601,9 @@ public class menus_common_script_purchase_dialogue : common_script_dialog_box_ba
                 
                 game_manager.add_skin(m_skin);
                 game_db.instance.store_skin_on_server(m_skin);
-                game_db.instance.update_player_info_on_server((int)game_db_server.scoping.PLAYER_INFO_TYPE.SKIN);
                 game_manager.skin_equipped = m_skin;
                 worlds_common_level_manager.sm_skin = m_skin;
+                game_db.instance.update_player_info_on_server((int)game_db_server.scoping.PLAYER_INFO_TYPE.SKIN);
 
                 m_button_1_text.text = locale.SKIN_UNEQUIP;
                 m_button_1_text.Commit();
