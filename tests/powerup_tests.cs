@@ -167,6 +167,7 @@ public class powerup_tests : IDisposable
 		Assert.Equal(1, owned(game_data_manager.power_ups.AUTO_PILOT));
 		Assert.Equal("1", button.m_owned_number_text.text);
 		game_host.run(0.5f);
+		Assert.True(button.m_powerup_timer.activeSelf, "the button does not count the auto-pilot down");
 		game_host.press(kid);
 		Assert.True(game_host.run_until(() => kid.attached_cannon == m_level.cannon, 120), "the kid was not flown to the next cannon");
 		game_host.run(worlds_common_auto_pilot.LIFETIME);

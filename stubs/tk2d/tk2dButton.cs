@@ -1,7 +1,9 @@
 // Stand-in for the tk2d button, with this game's enable()/disable(). Pressed as a touch would: in Update, a mouse-button-0
 // press whose ray from viewCamera (else Camera.main) through Input.mousePosition hits this button's object first raises
-// ButtonDownEvent; the release over the same button raises ButtonPressedEvent and sends messageName to targetObject.
+// ButtonDownEvent; a coroutine then follows the touch, and the release over the same button raises ButtonPressedEvent and
+// sends messageName to targetObject from there, after the frame's Updates.
 // A disabled button (enabled false, disable(), or an inactive object) ignores presses.
+using System.Collections;
 using UnityEngine;
 
 public class tk2dButton : MonoBehaviour
@@ -48,16 +50,22 @@ public class tk2dButton : MonoBehaviour
 			m_down = is_under_pointer();
 			if (m_down && ButtonDownEvent != null)
 				ButtonDownEvent(this);
+			if (m_down)
+				StartCoroutine(follow_touch());
 		}
-		if (Input.GetMouseButtonUp(0) && m_down)
-		{
-			m_down = false;
-			if (!is_under_pointer())
-				return;
-			if (ButtonPressedEvent != null)
-				ButtonPressedEvent(this);
-			if (targetObject != null && !string.IsNullOrEmpty(messageName))
-				targetObject.SendMessage(messageName, SendMessageOptions.DontRequireReceiver);
-		}
+	}
+
+	private IEnumerator follow_touch()
+	{
+		while (m_down && !Input.GetMouseButtonUp(0))
+			yield return null;
+		bool pressed = m_down && !m_disabled && enabled;
+		m_down = false;
+		if (!pressed || !is_under_pointer())
+			yield break;
+		if (ButtonPressedEvent != null)
+			ButtonPressedEvent(this);
+		if (targetObject != null && !string.IsNullOrEmpty(messageName))
+			targetObject.SendMessage(messageName, SendMessageOptions.DontRequireReceiver);
 	}
 }
