@@ -53,7 +53,7 @@ public class store_tests : IDisposable
 		Engine.RunFrame();
 	}
 
-	// Opens the store from the map's button, picks a tab and gives the row in front of the player.
+	// Opens the store from the map's button, picks a tab and gives the row in front of the player (the tab's first: no left arrow).
 	internal static menus_common_script_purchase_dialogue open_store_at(string tab)
 	{
 		game_host.press(GameObject.Find("store_button").GetComponent<tk2dButton>());
@@ -61,6 +61,7 @@ public class store_tests : IDisposable
 		if (tab != "powerup_tab")
 			game_host.press(GameObject.Find(tab).GetComponent<tk2dButton>());
 		game_host.run(1f);
+		Assert.False(GameObject.Find("left_arrow").renderer.enabled);
 		float centre = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f)).x;
 		return UnityEngine.Object.FindObjectsOfType(typeof(menus_common_script_purchase_dialogue)).Cast<menus_common_script_purchase_dialogue>()
 			.OrderBy(row => Mathf.Abs(row.transform.position.x - centre)).First();
@@ -84,35 +85,35 @@ public class store_tests : IDisposable
 	public void a_paid_skin_from_the_store_is_granted_equipped_and_saved()
 	{
 		menus_common_script_purchase_dialogue row = open_store_at("skin_tab");
-		Assert.Equal(locale.SKIN_NAMES[(int)constants.skins.JUSTINEFULL], title(row));
+		Assert.Equal(locale.SKIN_NAMES[(int)constants.skins.BUNNYFULL], title(row));
 		Unibiller.test_complete_next_purchase();
 		game_host.press(row.button_1_button_script);
 		game_host.run(0.5f);
 
-		Assert.True(game_manager.skin_owned(constants.skins.JUSTINEFULL));
-		Assert.Equal(constants.skins.JUSTINEFULL, game_manager.skin_equipped);
+		Assert.True(game_manager.skin_owned(constants.skins.BUNNYFULL));
+		Assert.Equal(constants.skins.BUNNYFULL, game_manager.skin_equipped);
 		Assert.True(row.gameObject.activeSelf);
 		game_host.no_script_errors();
 
 		start_again_on_this_device();
-		Assert.True(game_manager.skin_owned(constants.skins.JUSTINEFULL));
+		Assert.True(game_manager.skin_owned(constants.skins.BUNNYFULL));
 	}
 
 	[Fact]
 	public void a_cancelled_purchase_grants_nothing_and_paying_after_it_grants_once()
 	{
 		menus_common_script_purchase_dialogue row = open_store_at("powerup_tab");
-		Assert.Equal(locale.POWERUP_NAMES[(int)game_data_manager.power_ups.BOMB], title(row));
-		int bombs = count(game_data_manager.power_ups.BOMB);
+		Assert.Equal(locale.POWERUP_NAMES[(int)game_data_manager.power_ups.AUTO_PILOT], title(row));
+		int bullseyes = count(game_data_manager.power_ups.AUTO_PILOT);
 		game_host.press(row.button_1_button_script);
 		game_host.run(0.5f);
-		Assert.Equal(bombs, count(game_data_manager.power_ups.BOMB));
+		Assert.Equal(bullseyes, count(game_data_manager.power_ups.AUTO_PILOT));
 		Assert.True(row.gameObject.activeSelf);
 
 		Unibiller.test_complete_next_purchase();
 		game_host.press(row.button_1_button_script);
 		game_host.run(0.5f);
-		Assert.Equal(bombs + constants.MAP_PURCHASE_AMOUNT, count(game_data_manager.power_ups.BOMB));
+		Assert.Equal(bullseyes + constants.MAP_PURCHASE_AMOUNT, count(game_data_manager.power_ups.AUTO_PILOT));
 		game_host.no_script_errors();
 	}
 
@@ -120,8 +121,8 @@ public class store_tests : IDisposable
 	public void a_paid_pack_grants_its_contents()
 	{
 		menus_common_script_purchase_dialogue row = open_store_at("pack_tab");
-		Assert.Equal(locale.PACK_NAMES[(int)constants.PACKS.STARTER], title(row));
-		constants.PACK_CONTENT_CLASS pack = constants.PACK_CONTENTS[(int)constants.PACKS.STARTER];
+		Assert.Equal(locale.PACK_NAMES[(int)constants.PACKS.POWERUP], title(row));
+		constants.PACK_CONTENT_CLASS pack = constants.PACK_CONTENTS[(int)constants.PACKS.POWERUP];
 		int[] before = { count(game_data_manager.power_ups.AUTO_PILOT), count(game_data_manager.power_ups.MAGNET), count(game_data_manager.power_ups.BOMB) };
 		Unibiller.test_complete_next_purchase();
 		game_host.press(row.button_1_button_script);
@@ -130,7 +131,6 @@ public class store_tests : IDisposable
 		Assert.Equal(before[0] + pack.m_bullseyes, count(game_data_manager.power_ups.AUTO_PILOT));
 		Assert.Equal(before[1] + pack.m_magnets, count(game_data_manager.power_ups.MAGNET));
 		Assert.Equal(before[2] + pack.m_bombs, count(game_data_manager.power_ups.BOMB));
-		Assert.True(game_manager.skin_owned(pack.m_skin));
 		game_host.no_script_errors();
 	}
 
@@ -141,15 +141,15 @@ public class store_tests : IDisposable
 		Unibiller.test_complete_next_purchase();
 		game_host.press(row.button_1_button_script);
 		game_host.run(0.5f);
-		Assert.True(game_manager.skin_owned(constants.skins.JUSTINEFULL));
+		Assert.True(game_manager.skin_owned(constants.skins.BUNNYFULL));
 
 		game_host.start();
 		game_host.boot();
 		open_map();
-		Assert.False(game_manager.skin_owned(constants.skins.JUSTINEFULL));
+		Assert.False(game_manager.skin_owned(constants.skins.BUNNYFULL));
 		game_host.press(open_settings_menu().button_restore);
 		game_host.run(0.5f);
-		Assert.True(game_manager.skin_owned(constants.skins.JUSTINEFULL));
+		Assert.True(game_manager.skin_owned(constants.skins.BUNNYFULL));
 		Assert.Equal(locale.RESTORE_TRANSACTIONS_SUCCESSFUL, GameObject.Find("restore_dialog/text_body").GetComponent<tk2dTextMesh>().text);
 		game_host.no_script_errors();
 	}

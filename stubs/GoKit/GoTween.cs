@@ -227,7 +227,7 @@ public class GoTween : AbstractGoTween
 		const float PI = MathF.PI;
 		if (t <= 0 || t >= 1)
 		{
-			return t <= 0 ? 0 : 1;
+			return t <= 0 || type == GoEaseType.Punch ? 0 : 1;
 		}
 		switch (type)
 		{
@@ -258,8 +258,8 @@ public class GoTween : AbstractGoTween
 			case GoEaseType.ElasticInOut:
 				float s = MathF.Sin((20 * t - 11.125f) * 2 * PI / 4.5f);
 				return t < 0.5f ? -MathF.Pow(2, 20 * t - 10) * s / 2 : MathF.Pow(2, 10 - 20 * t) * s / 2 + 1;
-			// Punch: a damped overshoot that settles on the end value.
-			case GoEaseType.Punch: return 1 - (1 - t) * MathF.Pow(2, -6 * t) * MathF.Cos(4 * PI * t);
+			// Punch: a damped swing around the start, towards the end value and past the start, back on the start at 1.
+			case GoEaseType.Punch: return (1 - t) * MathF.Sin(4 * PI * t);
 			case GoEaseType.BackIn: return 2.70158f * t * t * t - 1.70158f * t * t;
 			case GoEaseType.BackOut: return 1 - ease(GoEaseType.BackIn, 1 - t);
 			case GoEaseType.BackInOut:
