@@ -27,6 +27,7 @@ public class game_server_tests : IDisposable
 		m_server.Dispose();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		FB.test_sign_out();
+		Unibiller.test_reset();
 		Engine.Reset();
 	}
 
