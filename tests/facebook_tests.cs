@@ -306,6 +306,8 @@ public class facebook_tests : IDisposable
 		worlds_common_script_hud_hearts hearts = level.manager.hud_hearts_script;
 		Assert.Equal(3, hearts.hearts_unlocked);
 		hearts.remove_hearts(2);
+		level.player.transform.position = heart.transform.position;	// the kid flies up to it, the camera following
+		game_host.run(1f);
 		heart.SendMessage("OnTriggerEnter", level.player.collider);
 		game_host.run(1f);
 		Assert.True(heart == null, "the heart was not collected");

@@ -226,22 +226,27 @@ public class powerup_tests : IDisposable
 		game_host.no_script_errors();
 	}
 
-	// The bomb drops from the top of the screen and, reaching its middle, kills the enemies that are awake on screen.
+	// The bomb drops from the top of the screen and, reaching its middle, kills the enemies that are awake on screen (one
+	// that the activation volume did not reach wakes as it comes into view) and spares one awake above the screen.
 	[Fact]
 	public void the_bomb_kills_the_awake_enemies_on_screen()
 	{
 		game_manager.add_power_ups(game_data_manager.power_ups.BOMB, 1);
 		play_level();
+		Camera view = common_script_camera.instance.camera;
 		worlds_common_ai_enemy awake = enemy("sophia", true);
-		worlds_common_ai_enemy asleep = enemy("bobby", false);
+		worlds_common_ai_enemy seen = enemy("bobby", false);
+		worlds_common_ai_enemy above = enemy("lucy", true);
+		above.transform.position = new Vector3(384f, view.ViewportToWorldPoint(new Vector3(0.5f, 1f, 0f)).y + 100f, 0f);
 		game_host.run(0.2f);
 		game_host.press(button_of(bar.m_power_up_button_script_bomb));
 		GameObject bomb = GameObject.Find("powerup_bomb(Clone)");
 		Assert.True(worlds_common_script_powerup_bomb.sm_active);
-		bomb.transform.position = common_script_camera.instance.camera.ViewportToWorldPoint(new Vector3(0.5f, 0.45f, 0f));	// it falls
+		bomb.transform.position = view.ViewportToWorldPoint(new Vector3(0.5f, 0.45f, 0f));	// it falls
 		game_host.run(0.2f);
 		Assert.Equal(worlds_common_ai_enemy.enemy_state.DEATH, awake.current_state);
-		Assert.NotEqual(worlds_common_ai_enemy.enemy_state.DEATH, asleep.current_state);
+		Assert.Equal(worlds_common_ai_enemy.enemy_state.DEATH, seen.current_state);
+		Assert.NotEqual(worlds_common_ai_enemy.enemy_state.DEATH, above.current_state);
 		game_host.run(2.5f);
 		Assert.True(bomb == null, "the bomb stayed");
 		Assert.False(worlds_common_script_powerup_bomb.sm_active);

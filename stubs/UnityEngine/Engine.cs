@@ -1,6 +1,6 @@
 // The engine's frame loop and host API (not a Unity type): the host runs frames with Engine.RunFrame and ends the
-// "process" with Engine.Reset. Also the scene's object list, the lifecycle (Awake, OnEnable, Start, OnDisable, OnDestroy)
-// and the dispatch of Unity messages by name.
+// "process" with Engine.Reset. Also the scene's object list, the lifecycle (Awake, OnEnable, Start, OnDisable, OnDestroy),
+// the dispatch of Unity messages by name, and OnBecameVisible/OnBecameInvisible when a renderer's visibility changes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,8 +24,8 @@ namespace UnityEngine
 		static readonly List<Object> ms_pending_destroy = new List<Object>();
 		internal static int ms_frame;
 
-		// One frame: pending Awake/Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, then the end of the frame
-		// (pending destroys and level loads).
+		// One frame: pending Awake/Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, the renderers' visibility
+		// messages, then the end of the frame (pending destroys and level loads).
 		public static void RunFrame(float deltaTime = 1f / 60f)
 		{
 			ms_frame++;
@@ -37,6 +37,7 @@ namespace UnityEngine
 			Scheduler.run_invokes();
 			Scheduler.run_coroutines();
 			each("LateUpdate");
+			send_visibility();
 			run_destroys();
 			Application.end_of_frame();
 			run_destroys();
@@ -85,6 +86,21 @@ namespace UnityEngine
 					if (message != "Start") call(c, message);
 				}
 			}
+		}
+
+		// OnBecameVisible or OnBecameInvisible to the object of each renderer whose visibility changed since it was last sent.
+		static void send_visibility()
+		{
+			Object[] cameras = Object.FindObjectsOfType(typeof(Camera));
+			foreach (GameObject go in scene_objects())
+				foreach (Component c in go.m_components.ToArray())
+				{
+					if (!(c is Renderer r) || r.m_destroyed) continue;
+					bool seen = r.seen_by(cameras);
+					if (seen == r.m_was_visible) continue;
+					r.m_was_visible = seen;
+					go.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+				}
 		}
 
 		internal static void register_tree(GameObject root)

@@ -1,4 +1,6 @@
 // Stand-in for Unity's rendering types: renderers, meshes, materials, shaders and textures keep their values; nothing is drawn.
+// A renderer is visible while it is enabled, its object active and its bounds overlap the view of an enabled camera; the
+// frame loop sends OnBecameVisible/OnBecameInvisible to its object when that changes.
 using System;
 using System.Collections.Generic;
 
@@ -11,8 +13,27 @@ namespace UnityEngine
 		Material m_shared_material;
 		Material m_material;
 
+		internal bool m_was_visible;
+
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
+		public bool isVisible { get { return seen_by(FindObjectsOfType(typeof(Camera))); } }
+
+		// Enabled, on an active object, and its bounds overlap the view (viewport and near to far plane) of one of the
+		// enabled cameras.
+		internal bool seen_by(Object[] cameras)
+		{
+			if (!enabled || gameObject == null || !gameObject.activeInHierarchy) return false;
+			Bounds b = bounds;
+			foreach (Camera c in cameras)
+			{
+				if (!c.enabled) continue;
+				Vector3 lo = c.WorldToViewportPoint(b.min), hi = c.WorldToViewportPoint(b.max);
+				if (Math.Min(lo.x, hi.x) <= 1f && Math.Max(lo.x, hi.x) >= 0f && Math.Min(lo.y, hi.y) <= 1f && Math.Max(lo.y, hi.y) >= 0f
+					&& Math.Min(lo.z, hi.z) <= c.farClipPlane && Math.Max(lo.z, hi.z) >= c.nearClipPlane)
+					return true;
+			}
+			return false;
+		}
 
 		public Material sharedMaterial
 		{
