@@ -395,6 +395,8 @@ public class worlds_common_player : MonoBehaviour {
 			if(velvevio_flight_trails_prefab[i] != null){
 				ParticleSystem temp = Instantiate(velvevio_flight_trails_prefab[i], this.transform.position, Quaternion.identity) as ParticleSystem;
 				temp.transform.parent = this.transform;
+				if(i < m_velvevio_flight_trails.Length)
+					m_velvevio_flight_trails[i] = temp;
 				temp.transform.localPosition = new Vector3(0, -45f, 5);
 				temp.transform.localEulerAngles = new Vector3(90, 0, 0);
 				temp.transform.localScale = Vector3.one;
