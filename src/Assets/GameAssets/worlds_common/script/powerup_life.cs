@@ -11,7 +11,7 @@ public class worlds_common_script_powerup_life : MonoBehaviour {
         transform.localScale = Vector3.one;
 
         GameObject pulse_ring = Instantiate(m_pulse_ring, transform.position, Quaternion.identity) as GameObject;
-        pulse_ring.transform.parent = transform;
+        pulse_ring.transform.parent = transform.parent;
 
         sm_active = false;
         Destroy(gameObject);
