@@ -172,6 +172,13 @@ public class powerup_tests : IDisposable
 		Assert.True(game_host.run_until(() => kid.attached_cannon == m_level.cannon, 120), "the kid was not flown to the next cannon");
 		game_host.run(worlds_common_auto_pilot.LIFETIME);
 		Assert.False(worlds_common_auto_pilot.sm_active, "the auto-pilot did not end");
+		game_host.press(kid);	// in flight the bar's power-ups wait for the next cannon
+		kid.transform.position += new Vector3(0f, 300f, 0f);
+		game_host.run(0.2f);
+		Assert.Equal(worlds_common_player.player_state.FLYING, kid.get_player_state());
+		Assert.False(bar.m_power_up_button_script_auto_pilot.enabled, "the auto-pilot can be pressed in flight");
+		game_host.press(button);
+		Assert.False(worlds_common_auto_pilot.sm_active);
 		game_host.no_script_errors();
 
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))	// the phone sends the game to the background

@@ -295,7 +295,7 @@ public class worlds_common_script_scrolling_powerup_button : MonoBehaviour
 		// own that powerup or not
 		if (!m_timed_powerup_active)
 		{
-			if (game_data_manager.power_ups.INVALID != m_powerup_type)
+			if (game_data_manager.power_ups.INVALID == m_powerup_type)
 			{
 				return;
 			}
