@@ -151,5 +151,8 @@ public class worlds_common_script_ring_pulse : MonoBehaviour
 		// stop tweens animations
 		Go.killAllTweensWithTarget(this);
 		Go.killAllTweensWithTarget(m_transform);
+		Go.killAllTweensWithTarget(m_ring_1);
+		Go.killAllTweensWithTarget(m_ring_2);
+		Go.killAllTweensWithTarget(m_ring_3);
 	}
 }
