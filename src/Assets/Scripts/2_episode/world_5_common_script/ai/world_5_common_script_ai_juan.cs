@@ -302,7 +302,7 @@ public class world_5_common_script_ai_juan : worlds_common_ai_enemy
 	// The start_attack() function
 	public override void start_attack()
 	{
-		m_doomed_cannon_transform = m_player_script.m_last_attached_cannon.transform;
+		m_doomed_cannon_transform = m_player_script.m_last_attached_cannon != null ? m_player_script.m_last_attached_cannon.transform : game_manager.current_level_manager.all_cannons[ 0 ].transform;
 
 		if ( transform.position.x > m_doomed_cannon_transform.position.x && facing_direction == constants.DIRECTION.RIGHT )
 		{
@@ -426,7 +426,7 @@ public class world_5_common_script_ai_juan : worlds_common_ai_enemy
 						
 						m_sprite.Play( ms_animation_names[( int )m_current_animation] );
 						
-						m_doomed_cannon_transform = m_player_script.m_last_attached_cannon.transform;
+						m_doomed_cannon_transform = m_player_script.m_last_attached_cannon != null ? m_player_script.m_last_attached_cannon.transform : game_manager.current_level_manager.all_cannons[ 0 ].transform;
 						m_doomed_cannon_transform.GetComponent<worlds_common_cannon>().m_force_autotarget_off = true;
 					}
 					else if ( t_is_on_screen == true && t_rand < m_attack_weight + m_taunt_weight )
@@ -794,6 +794,11 @@ public class world_5_common_script_ai_juan : worlds_common_ai_enemy
 
 	private void make_crescent()
 	{
+		if ( m_doomed_cannon_transform == null )
+		{
+			return;
+		}
+
 		GameObject t_pulse;
 
 		Transform t_pivot_transform = transform.Find ("pivot");
