@@ -89,7 +89,7 @@ public class worlds_common_script_hud_hearts : MonoBehaviour
 	public void add_hearts(int amount)
 	{
 		// dont add hearts if player is at max (should never happen like this)
-		if(m_heart_count >=  m_hearts_unlocked) return;
+		if(m_heart_count >=  m_hearts_unlocked - 1) return;
 		
 		int hearts_added = 0;
 		debug_velvevio.log("ADDING HEARTS :: +" + amount);
@@ -97,11 +97,13 @@ public class worlds_common_script_hud_hearts : MonoBehaviour
 		amount = Mathf.Abs(amount);
 		if (m_heart_count < 0)
 			m_heart_count = 0;
+		else
+			m_heart_count++; // NOTE: move to the first empty heart
 		
 		// NOTE: if adding more hearts then player has and then some
-		if (amount + m_heart_count + 1 > m_hearts_unlocked)
+		if (amount + m_heart_count > m_hearts_unlocked)
 		{
-			amount = m_hearts_unlocked;
+			amount = m_hearts_unlocked - m_heart_count;
 			debug_velvevio.log("adding more hearts then player has earned, setting hearts = to hearts unlocked (" + m_hearts_unlocked + ")");
 		}
 		
