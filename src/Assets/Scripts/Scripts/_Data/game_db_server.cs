@@ -548,6 +548,7 @@ public class game_db_server : MonoBehaviour
 	{
 		debug_velvevio.log("SYNCH ALL DATA: SERVER RESPONSE:", false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 		debug_velvevio.log(results, false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
+		this.m_synch_error = false;
 		if (string.IsNullOrEmpty(results) || results == "-")
 		{
 			this.m_synch_error = true;
@@ -1352,12 +1353,13 @@ public class game_db_server : MonoBehaviour
 
 	public IEnumerator wait_for_server_timeout(float timeout)
 	{
+		HTTP.Request post = this.m_post;
 		float end_time = Time.realtimeSinceStartup + timeout;
 		while (Time.realtimeSinceStartup < end_time)
 		{
 			yield return null;
 		}
-		if (this.m_post != null && !this.m_post.isDone)
+		if (this.m_post != null && this.m_post == post && !this.m_post.isDone)
 		{
 			debug_velvevio.log("SERVER TIMEOUT", false, false, debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);
 			this.m_post = null;
