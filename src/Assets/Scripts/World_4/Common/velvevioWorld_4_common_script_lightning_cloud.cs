@@ -143,11 +143,10 @@ public class world_4_common_script_lightning_cloud : MonoBehaviour
                             continue;
                         }
 
-                        m_target_cloud = cloud;
-
                         if (Mathf.Abs(transform.position.y - cloud.transform.position.y) < 10.0f ||
                             Mathf.Abs(transform.position.x - cloud.transform.position.x) < 10.0f)
                         {
+                            m_target_cloud = cloud;
                             m_cloud_state = cloud_state.ATTACK;
 
                             fire_lightning();
@@ -166,11 +165,11 @@ public class world_4_common_script_lightning_cloud : MonoBehaviour
                     if (m_lightning == null)
                     {
                         is_paused = false;
-                        if (m_movement_paths.Count > 0)
+                        if (m_movement_paths.Count > 0 && m_tween_cloud_movement != null)
                         {
                             m_tween_cloud_movement.play();
                         }
-                        if (m_target_cloud.m_movement_paths.Count > 0)
+                        if (m_target_cloud.m_movement_paths.Count > 0 && m_target_cloud.m_tween_cloud_movement != null)
                         {
                             m_target_cloud.m_tween_cloud_movement.play();
                         }
@@ -410,11 +409,11 @@ public class world_4_common_script_lightning_cloud : MonoBehaviour
             if (Mathf.Abs(transform.position.y - cloud.transform.position.y) < 10.0f ||
                 Mathf.Abs(transform.position.x - cloud.transform.position.x) < 10.0f)
 		    {
-                if (m_movement_paths.Count > 0)
+                if (m_movement_paths.Count > 0 && m_tween_cloud_movement != null)
                 {
                     m_tween_cloud_movement.pause();
                 }
-                if (m_target_cloud.m_movement_paths.Count > 0)
+                if (m_target_cloud.m_movement_paths.Count > 0 && m_target_cloud.m_tween_cloud_movement != null)
                 {
                     m_target_cloud.m_tween_cloud_movement.pause();
                 }
