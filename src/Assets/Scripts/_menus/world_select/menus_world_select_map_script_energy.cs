@@ -103,9 +103,9 @@ public class menus_world_select_map_script_energy : MonoBehaviour
 
         // time taken since the last energy was deducted
         System.DateTime time_of_last_energy = System.DateTime.Parse(game_manager.last_energy_date);
-        System.DateTime time_current = System.DateTime.Now;
+        System.DateTime time_current = m_server_time;
 
-        m_time_difference = m_server_time.Subtract(time_current);
+        m_time_difference = m_server_time.Subtract(System.DateTime.Now);
         
         debug_velvevio.log( "TIME " + time_current.ToString() + " - " + time_of_last_energy.ToString() + " = " + time_current.Subtract(time_of_last_energy).ToString() );
         
