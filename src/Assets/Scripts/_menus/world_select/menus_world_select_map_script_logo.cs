@@ -78,6 +78,7 @@ public class menus_world_select_map_script_logo : MonoBehaviour {
 
    private void Update() {
 		if ( Input.GetMouseButtonDown( 0 ) ) {
+			enabled = false;
 			
 			if ( m_press_start_text != null ) {
 				Destroy( m_press_start_text );
