@@ -136,6 +136,10 @@ public class game_manager : MonoBehaviour
                     DontDestroyOnLoad(obj);
                     ms_instance.init();
                 }
+                else
+                {
+                    ms_instance.init();
+                }
             }
             
             return ms_instance;
