@@ -52,7 +52,7 @@ public class menu_world_select_map_enemy : MonoBehaviour
                 m_current_state = enemy_state.TAUNT;
                 m_sprite.Play(transform.name + "_taunt");
             }
-            else if (random < 66)
+            else if (random < 66 && m_movement_paths.Count > 0)
             {
                 m_current_state = enemy_state.MOVE;
                 move_enemy();
