@@ -112,6 +112,7 @@ public class menus_level_select_script_level : MonoBehaviour
 
     public void show_stars()
     {
+        if(m_stars_container == null) return;
         m_stars_container.transform.parent = transform;
         m_stars_container.transform.localPosition = new Vector3(0, 0, 0);
 
@@ -186,7 +187,10 @@ public class menus_level_select_script_level : MonoBehaviour
         if(current_script.m_bloop_in_levels)
 		{
 			transform.localScale = new Vector3(0.01f, 0.01f, 1f);
-			m_stars_container.SetActive(false);
+			if(m_stars_container != null)
+			{
+				m_stars_container.SetActive(false);
+			}
 		}
 		else if(game_manager.was_logo_displayed)
 		{
@@ -198,13 +202,15 @@ public class menus_level_select_script_level : MonoBehaviour
     public void shrink_button()
     {
         transform.localScale = new Vector3(0.01f, 0.01f, 1f);
-        m_stars_container.SetActive(false);
+        if(m_stars_container != null)
+            m_stars_container.SetActive(false);
     }
     
     public void unshrink_button()
     {
         transform.localScale = new Vector3(1f, 1f, 1f);
-        m_stars_container.SetActive(true);
+        if(m_stars_container != null)
+            m_stars_container.SetActive(true);
     }
     
     public void fire_tween_out()
