@@ -103,7 +103,7 @@ public class world_2_common_script_boulder : MonoBehaviour
         if (enabled && rigidbody.useGravity && m_number_of_colliding_breakables < 1)
         {
             //CHECK IF BOULDER IS STUCK
-            if (rigidbody.velocity.magnitude == m_magnitude)
+            if (rigidbody.velocity.magnitude <= m_magnitude)
             {
                 m_boulder_stuck_time += Time.deltaTime;
 
