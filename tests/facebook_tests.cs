@@ -162,14 +162,13 @@ public class facebook_tests : IDisposable
 		Component invite = UnityEngine.Object.FindObjectOfType(typeof(menus_common_script_facebook_invite_button)) as Component;
 		Func<int> power_ups = () => Enumerable.Range(0, (int)game_data_manager.power_ups.MAX).Sum(i => game_manager.get_num_power_ups_remaining((game_data_manager.power_ups)i));
 
-		FB.test_sign_out();	// Facebook ends the session: the request is refused
+		FB.test_sign_out();	// Facebook ends the session: the request is refused, and the menu comes back with no message
 		game_host.press(invite);
-		Func<common_script_dialog_box_base> message = () => UnityEngine.Object.FindObjectsOfType(typeof(common_script_dialog_box_base))
-			.Cast<common_script_dialog_box_base>().FirstOrDefault(box => box.button_1_button_script.gameObject.activeInHierarchy);
-		Assert.True(game_host.wait_for(() => message() != null), "the refused invite was not answered");
+		Func<IEnumerable<common_script_dialog_box_base>> boxes = () => UnityEngine.Object.FindObjectsOfType(typeof(common_script_dialog_box_base)).Cast<common_script_dialog_box_base>();
+		Assert.True(game_host.wait_for(() => !boxes().Any(box => box.transform.Find("text_title").GetComponent<tk2dTextMesh>().text == locale.FACEBOOK_MESSAGE[0])), "the refused invite was not answered");
+		Assert.DoesNotContain(boxes(), box => box.button_1_button_script.gameObject.activeInHierarchy);
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(menus_world_select_map_daily_gift_dialogue)));
 		Assert.Equal(0, power_ups());
-		game_host.press(message().button_1_button_script);
 		Assert.True(invite.transform.parent.gameObject.activeSelf);
 
 		sign_in_on_facebook();

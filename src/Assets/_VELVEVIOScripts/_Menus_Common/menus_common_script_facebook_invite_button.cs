@@ -417,7 +417,7 @@ public class menus_common_script_facebook_invite_button : MonoBehaviour
             }
             else
             {
-                show_reward_message(0, 0);
+                draw_lives_menu();
             }
 
             // and don't do stuffs.
