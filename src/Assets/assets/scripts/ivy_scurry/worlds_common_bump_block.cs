@@ -41,7 +41,7 @@ public class worlds_common_bump_block : MonoBehaviour {
 
 		if( m_tv_screen_material == null ) {
 			m_tv_screen_material = m_tv_screen_material_prefab;
-			m_scroll_tween_config = new GoTweenConfig().floatProp("m_texture_offset_prop",m_texture_offset_prop).setDelay(1.3f)
+			m_scroll_tween_config = new GoTweenConfig().floatProp("m_texture_offset_prop",m_texture_offset_prop,true).setDelay(1.3f)
 				.onComplete(c => { Go.to(this, 0.8f, m_scroll_tween_config); });
 			Go.to(this, 0.8f, m_scroll_tween_config);
 		} m_box_collider = GetComponent<BoxCollider>();
