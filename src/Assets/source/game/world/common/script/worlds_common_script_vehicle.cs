@@ -106,7 +106,7 @@ public class worlds_common_script_vehicle : worlds_common_script_vehicle_base
 						rigidbody.useGravity = gravity_backup;
 						
 						transform.localPosition = pos_backup;
-						transform.rotation = rot_backup;
+						transform.localRotation = rot_backup;
 
 						DestroyImmediate(m_wheel_left.rigidbody);
 						DestroyImmediate(m_wheel_right.rigidbody);
