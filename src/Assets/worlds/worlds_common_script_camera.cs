@@ -128,7 +128,7 @@ public class worlds_common_camera : MonoBehaviour {
 	}
 	public void fade_color_in( call_after_fade fade_delegate = null ) { m_fade_primitive.GetComponent<MeshRenderer>().enabled = true;
 		if(fade_delegate != null) { m_tween_fade_in.setOnCompleteHandler( c => { 	fade_delegate(); } ); m_tween_fade_in.restart(true);
-		} else { m_tween_fade_in.restart(true); }
+		} else { m_tween_fade_in.setOnCompleteHandler( c => { } ); m_tween_fade_in.restart(true); }
 	}
 	public void fade_color_in_halfway( call_after_fade fade_delegate = null ) { m_fade_primitive.GetComponent<MeshRenderer>().enabled = true;
 		if(fade_delegate != null) { GoTween tween_fade_in = new GoTween( m_fade_primitive.renderer.material, 1.3f, new GoTweenConfig().materialColor( new Color(0,0,0,0.5f), GoMaterialColorType.Color ) );
