@@ -144,7 +144,10 @@ public class world_3_common_script_ice_block : MonoBehaviour
 	private void Update()
 	{
 		this.m_refreeze_timer -= Time.deltaTime;
-		this.m_freeze_death_timer -= Time.deltaTime;
+		if (!this.m_already_destroyed)
+		{
+			this.m_freeze_death_timer -= Time.deltaTime;
+		}
 		if (this.m_attached_cannon != null)
 		{
 			if (this.m_already_destroyed && !this.m_block_sprite.Playing)
