@@ -70,7 +70,10 @@ public class common_script_particle_manager : MonoBehaviour
 		for( int i = 0; i < parent.childCount; i++ )
 		{
 			ParticleSystem system = parent.GetChild(i).GetComponent<ParticleSystem>();
-			system.Emit( (int)system.emissionRate );
+			if( system != null )
+			{
+				system.Emit( (int)system.emissionRate );
+			}
 		}
 	}
 
@@ -111,13 +114,13 @@ public class common_script_particle_manager : MonoBehaviour
 						break;
 					}
 					//found a vacancy in the hash table
-					else if( !p_e.particle_system.IsAlive() )
+					else if( !p_e.particle_system.IsAlive() && System.Array.IndexOf( marked_systems, p_e ) < 0 )
 					{
 						marked_systems[ i ] = p_e;
 					}
 				}
 				//found a vacancy in the hash table
-				else
+				else if( System.Array.IndexOf( marked_systems, p_e ) < 0 )
 				{
 					marked_systems[ i ] = p_e;
 				}
