@@ -15,6 +15,7 @@ public class worlds_common_script_audio_manager : MonoBehaviour
 	List<channel_properties> m_channel_queue;
 	List<queue_data> m_stream_queue = new List<queue_data>();
 	channel[] m_channels = new channel[TOTAL_CHANNELS_ALLOWED-RESERVED_CHANNELS];
+	List<channel> m_pending_channels = new List<channel>();
 	bool m_invoked = false;
 	
 	///////////////
@@ -255,18 +256,22 @@ public class worlds_common_script_audio_manager : MonoBehaviour
 	void play_when_loaded()
 	{
 		bool all_loaded = true;
-		foreach(channel c in m_channels)
+		for(int index = m_pending_channels.Count-1; index >= 0; index--)
 		{
-			if(!c.is_sound_effect)
-			{				
-				if(!c.loading)
+			channel c = m_pending_channels[index];
+			if(!c.loading)
+			{
+				if((!game_manager.get_is_audio_sfx_enabled() && c.is_sound_effect) ||
+				   (!game_manager.get_is_audio_music_enabled() && !c.is_sound_effect))
 				{
-					c.audio_source.Play();
+					c.audio_source.volume = float.MinValue;
 				}
-				else
-				{
-					all_loaded = false;
-				}
+				c.audio_source.Play();
+				m_pending_channels.RemoveAt(index);
+			}
+			else
+			{
+				all_loaded = false;
 			}
 		}
 		if(all_loaded)
@@ -365,6 +370,10 @@ public class worlds_common_script_audio_manager : MonoBehaviour
 			else
 			{
 				//start routine to play once it is loaded
+				if(!m_pending_channels.Contains(new_channel))
+				{
+					m_pending_channels.Add(new_channel);
+				}
 				InvokeRepeating("play_when_loaded",0,.2f);			
 			}			
 		}
@@ -511,8 +520,8 @@ public class worlds_common_script_audio_manager : MonoBehaviour
 		}
 		
 		m_stream_channel.audio_source.Stop();
-		m_stream_channel.audio_source.time = temp_data.track_time_continue;
 		m_stream_channel.audio_source.clip = temp_data.channel_property.audio_clip;
+		m_stream_channel.audio_source.time = temp_data.track_time_continue;
 		m_stream_channel.audio_source.loop = temp_data.channel_property.is_loop;
 		//no pitching for stream
 		m_stream_channel.audio_source.pitch = 1.0f;
