@@ -496,14 +496,14 @@ public class game_db_facebook : MonoBehaviour
 		m_invite_friends_callback = callback;
 		
 		
-		debug_velvevio.log( "invite list : (length : " + _to.Length.ToString() + ")" );
-		for ( int i = 0; i != _to.Length; ++i )
+		debug_velvevio.log( "invite list : (length : " + ( _to == null ? 0 : _to.Length ).ToString() + ")" );
+		for ( int i = 0; _to != null && i != _to.Length; ++i )
 		{
 			debug_velvevio.log( _to[i] + "," );
 		}
 		
 		string[] invite_list = null;
-		if ( _to.Length > MAX_INVITE_LIMIT )
+		if ( _to != null && _to.Length > MAX_INVITE_LIMIT )
 		{
 			invite_list = new string[MAX_INVITE_LIMIT];
 			for ( int i = 0; i != MAX_INVITE_LIMIT; ++i )
