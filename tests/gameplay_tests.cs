@@ -117,8 +117,9 @@ public class gameplay_tests : IDisposable
 		game_host.no_script_errors();
 	}
 
-	// The results' stars: one for any score, two above 55% of the level's best possible score, three above 96%.
+	// The results' stars: one for any score, even none, two above 55% of the level's best possible score, three above 96%.
 	[Theory]
+	[InlineData(0, 1)]
 	[InlineData(357, 1)]
 	[InlineData(358, 2)]
 	[InlineData(624, 2)]

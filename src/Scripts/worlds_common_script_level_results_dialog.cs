@@ -525,7 +525,7 @@ public class worlds_common_script_level_results_dialog : common_script_dialog_bo
             }
         }
         // score
-        else if (m_should_count_score == true && m_score_to_display < m_score_earned)
+        else if (m_should_count_score == true && m_score_to_display <= m_score_earned)
         {
             m_score_to_display = Mathf.Min(m_score_to_display + m_score_increment, m_score_earned);
             m_score_text.text = locale.SCORE_LOCALIZED + " :   " + m_score_to_display.ToString();
