@@ -98,6 +98,11 @@ public class world_3_common_script_ai_yeti_snowball : MonoBehaviour
         // snowball has hit one of our cannons
         if (collider_info.gameObject.CompareTag("cannon") || collider_info.gameObject.CompareTag("barrel") || collider_info.gameObject.CompareTag("start_cannon"))
         {
+            if (m_throw_path_tween != null)
+            {
+                m_throw_path_tween.destroy();
+            }
+            game_manager.world_audio_script.stop(channle_properties_flying);
             yeti.snowball_hit();
             gameObject.SetActive(false);
         }
