@@ -155,8 +155,12 @@ public class worlds_common_auto_pilot : MonoBehaviour {
     }
 
     // Skip cannons that are too close to the currently attached cannon
-    while (m_cannon_scripts[m_next_index].transform.position.y - m_cannon_scripts[current_index].transform.position.y < 10) {
+    while (m_next_index < m_cannon_scripts.Length && m_cannon_scripts[m_next_index].transform.position.y - m_cannon_scripts[current_index].transform.position.y < 10) {
       ++m_next_index;
+    }
+    if (m_next_index == m_cannon_scripts.Length) {
+      end_power_up();
+      return;
     }
 
     game_manager.current_level_manager.player_script.is_auto_pilot_on = true;
