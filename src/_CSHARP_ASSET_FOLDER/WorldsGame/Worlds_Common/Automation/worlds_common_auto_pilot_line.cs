@@ -23,8 +23,7 @@ public class worlds_common_auto_pilot_line : MonoBehaviour {
     if (m_destination_cannon != null) {
       float delta_y = m_destination_cannon.position.y - m_transform.parent.position.y;
       float delta_x = m_destination_cannon.position.x - m_transform.parent.position.x;
-      float hypotenuse = Mathf.Sqrt(Mathf.Pow(delta_y, 2) + Mathf.Pow(delta_x, 2));
-      float angle = Mathf.Asin(delta_x / hypotenuse) * Mathf.Rad2Deg;
+      float angle = Mathf.Atan2(delta_x, delta_y) * Mathf.Rad2Deg;
     
       float temp_angle = m_transform.eulerAngles.z;
       if (temp_angle > 180f) {
