@@ -536,8 +536,8 @@ public class menus_map_store_scripts_store : MonoBehaviour
             // CHECK TO SEE IF THERE IS A DIALOGUE IN IT'S LAST POSITION
             if (m_scrolling_dialogues[m_scrolling_dialogues.Count - 1].position.x <= SCROLL_LIMIT_LEFT)
             {
-                m_scrolling_enabled = false;
                 cancel_motion();
+                m_scrolling_enabled = false;
                 // MAKE THE LAST DIALOGUE SLOW DOWN
                 float difference_temp = FIRST_PANEL_POSITION - m_scrolling_dialogues[m_scrolling_dialogues.Count - 1].position.x;
                 GoTweenConfig slow_config = new GoTweenConfig()
@@ -561,8 +561,8 @@ public class menus_map_store_scripts_store : MonoBehaviour
             // CHECK TO SEE IF THERE IS A DIALOGUE IN IT'S LAST POSITION
             if (m_scrolling_dialogues[0].position.x >= SCROLL_LIMIT_RIGHT)
             {
-                m_scrolling_enabled = false;
                 cancel_motion();
+                m_scrolling_enabled = false;
                 // MAKE THE LAST DIALOGUE SLOW DOWN
                 float difference_temp = m_scrolling_dialogues[0].position.x - FIRST_PANEL_POSITION;
                 GoTweenConfig slow_config = new GoTweenConfig()
@@ -627,6 +627,7 @@ public class menus_map_store_scripts_store : MonoBehaviour
             });
         }
         cancel_motion();
+        m_scrolling_enabled = false;
     }
 
     //------------------------------
