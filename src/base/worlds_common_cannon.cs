@@ -457,11 +457,11 @@ public class worlds_common_cannon : MonoBehaviour
 			ms_blast_cloud_particles = Instantiate (m_prefab_blast_cloud_particle, Vector3.zero, Quaternion.identity) as ParticleSystem;
 			ms_blast_cloud_particles.transform.eulerAngles = new Vector3 (180, 0, 0);
 			ms_blast_cloud_particles.transform.localScale = m_prefab_blast_cloud_particle.transform.localScale;
-			m_particle_properties_blast = new common_script_particle_manager.particle_system_properties[ms_blast_cloud_particles.transform.childCount];
+			m_particle_properties_blast = new common_script_particle_manager.particle_system_properties[ms_blast_cloud_particles.transform.childCount + 1];
 			m_particle_properties_blast [0].m_particle_system = ms_blast_cloud_particles;
 			if (ms_blast_cloud_particles.transform.childCount > 0) {
-				for (int i = 1; i < ms_blast_cloud_particles.transform.childCount; i++) {
-					m_particle_properties_blast [i].m_particle_system = ms_blast_cloud_particles.transform.GetChild (i).GetComponent<ParticleSystem> ();
+				for (int i = 1; i <= ms_blast_cloud_particles.transform.childCount; i++) {
+					m_particle_properties_blast [i].m_particle_system = ms_blast_cloud_particles.transform.GetChild (i - 1).GetComponent<ParticleSystem> ();
 				}
 			}
 
@@ -473,11 +473,11 @@ public class worlds_common_cannon : MonoBehaviour
 		if (ms_fuse_particles == null) {
 			ms_fuse_particles = Instantiate (m_prefab_fuse_particle_system, new Vector3 (9999, 0, 0), Quaternion.Euler (new Vector3 (270, 0, 0))) as ParticleSystem;
 			ms_fuse_particles.transform.localScale = m_prefab_fuse_particle_system.transform.localScale;
-			m_particle_properties_fuse = new common_script_particle_manager.particle_system_properties[ms_fuse_particles.transform.childCount];
+			m_particle_properties_fuse = new common_script_particle_manager.particle_system_properties[ms_fuse_particles.transform.childCount + 1];
 			m_particle_properties_fuse [0].m_particle_system = ms_fuse_particles;
 			if (ms_fuse_particles.transform.childCount > 0) {
-				for (int i = 1; i < ms_fuse_particles.transform.childCount; i++) {
-					m_particle_properties_fuse [i].m_particle_system = ms_fuse_particles.transform.GetChild (i).GetComponent<ParticleSystem> ();
+				for (int i = 1; i <= ms_fuse_particles.transform.childCount; i++) {
+					m_particle_properties_fuse [i].m_particle_system = ms_fuse_particles.transform.GetChild (i - 1).GetComponent<ParticleSystem> ();
 				}
 			}
 
