@@ -60,7 +60,7 @@ public class worlds_common_layer_manager : MonoBehaviour
 		{
 			// Convert layers name from string into int then store
 			// i.e. "layer12" -> "12" -> 12
-			l_layer_name_list[i] = System.Convert.ToInt32( layers[i].name.Substring( 6 ) );
+			l_layer_name_list[i] = System.Convert.ToInt32( layers[i].name.Substring( 5 ) );
 		}
 		
 		// Jump through and sort based on layer name
