@@ -91,9 +91,16 @@ public class world_4_common_script_ai_djin_wind_force_area : MonoBehaviour
 	
 	void OnTriggerExit(Collider collider_info)
 	{
-		if(collider_info.CompareTag("propeller") && collider_info.gameObject.name.Contains("propeller"))
+		if(collider_info.CompareTag("propeller"))
 		{
-			world_4_common_script_propeller windmill_script = collider_info.gameObject.GetComponent<world_4_common_script_propeller>();
+			world_4_common_script_propeller windmill_script;
+			
+			if(collider_info.gameObject.name.Contains("propeller"))
+			{
+				windmill_script = collider_info.gameObject.GetComponent<world_4_common_script_propeller>();
+			} else {
+			    windmill_script = collider_info.transform.parent.GetComponent<world_4_common_script_propeller>();
+			}
 				
 			if(windmill_scripts.Contains(windmill_script))
 			{
