@@ -103,6 +103,7 @@ public class worlds_common_script_vehicle_lunar_lander : worlds_common_script_ve
                     // animation state
                     for( int i = 0; i != m_colliders.Length; ++i ) {
                         m_colliders[ i ].isTrigger = true;          // avoid player explosion
+                        m_colliders[ i ].enabled = true;
                     }
                     transform.position = pos_backup;        // move the location to backup position
                     StartCoroutine( unfold() );        // unfold the leg
