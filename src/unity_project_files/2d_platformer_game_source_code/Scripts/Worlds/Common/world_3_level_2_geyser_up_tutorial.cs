@@ -36,10 +36,10 @@ public class world_3_level_2_geyser_up_tutorial : MonoBehaviour
 	public void try_position_for_tutorial ()
 	{	
 		//check for y position
-		if (transform.position.y > 9216.67f)
+		if (game_manager.current_level_manager.player_script.transform.position.y > 9216.67f)
 		{
 			//check for y position
-			if (transform.position.y < 9999.9f)
+			if (game_manager.current_level_manager.player_script.transform.position.y < 9999.9f)
 			{
 				//cancel retry
 				CancelInvoke ("try_position_for_tutorial");
