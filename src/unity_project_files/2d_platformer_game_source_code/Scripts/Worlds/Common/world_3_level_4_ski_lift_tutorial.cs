@@ -48,16 +48,16 @@ public class world_3_level_4_ski_lift_tutorial : MonoBehaviour
 	public void try_position_for_tutorial ()
 	{	
 		//check for x position
-		if (transform.position.x > 140.0f)
+		if (game_manager.current_level_manager.player_script.transform.position.x > 140.0f)
 		{
 			//check for x position
-			if (transform.position.x < 765.0f)
+			if (game_manager.current_level_manager.player_script.transform.position.x < 765.0f)
 			{
 				//check for y position
-				if (transform.position.y > 2600.0f)
+				if (game_manager.current_level_manager.player_script.transform.position.y > 2600.0f)
 				{
 					//check for y position
-					if (transform.position.y < 3000.0f)
+					if (game_manager.current_level_manager.player_script.transform.position.y < 3000.0f)
 					{
 						CancelInvoke ("try_position_for_tutorial");
 						m_tutorial_tap_script.gameObject.SetActive (true);
