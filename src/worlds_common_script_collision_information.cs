@@ -32,10 +32,9 @@ public class worlds_common_script_collision_information
 			collision_info.collider.transform.position.x,
 			collision_info.collider.transform.position.y,
 			collision_info.collider.transform.position.z);		
-		m_collision_position = new Vector3(
-			collision_info.transform.position.x,
-			collision_info.transform.position.y,
-			collision_info.transform.position.z);
+		m_collision_position = (collision_info.contacts.Length > 0)
+			? collision_info.contacts[0].thisCollider.transform.position
+			: collision_info.transform.position;
 		
 		m_contact_points = new Vector3[collision_info.contacts.Length];
 		

@@ -209,14 +209,16 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public ContactPoint(Vector3 point, Vector3 normal = default(Vector3))
+		public ContactPoint(Vector3 point, Vector3 normal = default(Vector3), Collider thisCollider = null)
 		{
 			this.point = point;
 			this.normal = normal;
+			this.thisCollider = thisCollider;
 		}
 
 		public Vector3 point { get; }
 		public Vector3 normal { get; }
+		public Collider thisCollider { get; }
 	}
 
 	// What OnCollisionEnter/Exit receive: the other collider, with the relative velocity and contact points the host gives.
