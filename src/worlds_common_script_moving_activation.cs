@@ -117,6 +117,8 @@ public class worlds_common_script_moving_activation : MonoBehaviour
 					Transform objects_transform = 
 					    m_moving_group_scripts[j].transform.FindChild( "objects" );
 					
+					bool is_player_attached = false;
+					
 					if ( objects_transform != null )
 					{
 						for ( int i = 0;
@@ -129,12 +131,16 @@ public class worlds_common_script_moving_activation : MonoBehaviour
 							if ( vehicle_script != null &&
 								 vehicle_script.m_is_player_attached )
 							{
-								return;
+								is_player_attached = true;
+								break;
 							}// end fi
 						}// end for
 					}// end fi
 					
-					m_moving_group_scripts[j].reset_behaviors();
+					if ( !is_player_attached )
+					{
+						m_moving_group_scripts[j].reset_behaviors();
+					}// end fi
 				}// end fi
 				else if ( !m_moving_group_scripts[j].m_is_tweening )
 				{
