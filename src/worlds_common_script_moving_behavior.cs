@@ -81,7 +81,7 @@ public class worlds_common_script_moving_behavior : MonoBehaviour
 			{
 				tk2dSprite sprite_script = child.GetComponent<tk2dSprite>();
 				
-				if ( sprite_script == null )
+				if ( sprite_script != null )
 				{
 					m_objects_sprits.Add( sprite_script );
 				}
