@@ -948,7 +948,8 @@ public class menu_world_select_map_message_board : MonoBehaviour {
 			{
 				if (message_board.m_messages != null && message_board.m_messages.Count > 0)
 				{
-					if (event_to_be_displayed.are_same_message(message_board.m_messages[message_board.m_current_message] ) )
+					if (message_board.m_current_message < message_board.m_messages.Count &&
+						event_to_be_displayed.are_same_message(message_board.m_messages[message_board.m_current_message] ) )
 					{
 						return true;
 					}
