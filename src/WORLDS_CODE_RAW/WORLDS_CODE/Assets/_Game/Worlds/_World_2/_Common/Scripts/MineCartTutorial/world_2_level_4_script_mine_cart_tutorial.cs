@@ -38,10 +38,10 @@ public class world_2_level_4_script_mine_cart_tutorial : MonoBehaviour
     }
     public void try_position_for_tutorial()
     {
-        if ( transform.position.x > 65 
-            && transform.position.x < 700 
-            && transform.position.y > 730 
-            && transform.position.y < 750 
+        if ( game_manager.current_level_manager.player_script.transform.position.x > 65 
+            && game_manager.current_level_manager.player_script.transform.position.x < 700 
+            && game_manager.current_level_manager.player_script.transform.position.y > 730 
+            && game_manager.current_level_manager.player_script.transform.position.y < 750 
             && game_manager.current_level_manager.player_script.m_current_player_state == worlds_common_player.player_state.IN_MINING_CART )
         {
             CancelInvoke("try_position_for_tutorial");
