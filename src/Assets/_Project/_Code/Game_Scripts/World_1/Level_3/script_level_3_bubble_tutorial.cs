@@ -33,8 +33,8 @@ public class world_1_level_3_script_bubble_tutorial : MonoBehaviour
 	
 	public void try_position_for_tutorial()
 	{
-		if( (transform.position.x > 256.0f && transform.position.x < 448.0f) 
-         && (transform.position.y > 1535.0f && transform.position.y < 1730.0f) && m_completed_tutorial == false)
+		if( (game_manager.current_level_manager.player_script.transform.position.x > 256.0f && game_manager.current_level_manager.player_script.transform.position.x < 448.0f) 
+         && (game_manager.current_level_manager.player_script.transform.position.y > 1535.0f && game_manager.current_level_manager.player_script.transform.position.y < 1730.0f) && m_completed_tutorial == false)
 		{
 			m_completed_tutorial = true;
 			m_tutorial_tap_script.gameObject.SetActive(true);
