@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 1: boot and save data, through the start (example/) as a player starts the game, more than once on one device.
+// Boot and save data, through the start (example/) as a player starts the game, more than once on one device.
 public class boot_tests : IDisposable
 {
 	readonly string m_prefs = Path.Combine(Path.GetTempPath(), "boot_tests_" + Guid.NewGuid().ToString("N"));

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 12: the cheat screen: power-up and lives buttons, destroying the save, back to the main scene.
+// The cheat screen: power-up and lives buttons, destroying the save, back to the main scene.
 public class cheat_screen_tests : IDisposable
 {
 	readonly Transform m_menu;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 9: the daily gift: the first map of the day spins a power-up prize, once a day.
+// The daily gift: the first map of the day spins a power-up prize, once a day.
 public class daily_gift_tests : IDisposable
 {
 	// An earlier session of a player who turned down Facebook, then the next start of the game.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 7: enemies and level objects, met in a level built by gameplay_scene. Physics is not simulated: the kid moves by
+// Enemies and level objects, met in a level built by gameplay_scene. Physics is not simulated: the kid moves by
 // his Rigidbody velocity (fly), and the collisions and triggers that the physics would raise are delivered through the
 // engine's message dispatch (collide, trigger).
 public class enemy_tests : IDisposable

@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Job 10: Facebook: login, logout, invites and their rewards, the friends leaderboard, "beat me".
+// Facebook: login, logout, invites and their rewards, the friends leaderboard, "beat me".
 public class facebook_tests : IDisposable
 {
 	readonly string m_url;

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Job 11: game server sync, with the game server stand-in (stubs/GameServer) on a free port and the game pointed at it
+// Game server sync, with the game server stand-in (stubs/GameServer) on a free port and the game pointed at it
 // through GAME_SERVER_URL. The player signs in with Facebook as the map's Facebook dialog does, which logs the game
 // into its server.
 public class game_server_tests : IDisposable

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The scene objects of a level, built in code with the names, tags, children and inspector values that the level
-// manager, cannons, player, camera and HUD look up (/work/shared/assets.md sections 3-4), and the level results scene.
+// manager, cannons, player, camera and HUD look up, and the level results scene.
 // Every root is built inactive and woken in the order the scripts rely on (the level manager skins the player before
 // the player wakes). Prefabs that the scripts instantiate are children of the inactive root "prefabs".
 public static class gameplay_scene

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 5: gameplay, from the level's start cannon to the results, as a player plays a level.
+// Gameplay, from the level's start cannon to the results, as a player plays a level.
 // Physics is not simulated: the kid moves by the Rigidbody velocity his own code gives him (fly), and the triggers the
 // physics would raise are delivered through the engine's message dispatch (touch).
 public class gameplay_tests : IDisposable

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 4: a level button checks energy and the world's star gate, then the level loads through the loading screen.
+// A level button checks energy and the world's star gate, then the level loads through the loading screen.
 public class level_select_tests : IDisposable
 {
 	public level_select_tests()

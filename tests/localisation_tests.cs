@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using Xunit;
 
-// Job 2: locale.initialize() picks the tables of the system language.
+// locale.initialize() picks the tables of the system language.
 public class localisation_tests : IDisposable
 {
 	readonly CultureInfo m_culture = CultureInfo.CurrentUICulture;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 6: power-ups in a level (gameplay_scene), used from the HUD's power-up bar or picked up, as a player uses them.
+// Power-ups in a level (gameplay_scene), used from the HUD's power-up bar or picked up, as a player uses them.
 // Physics is not simulated: the triggers it would raise are delivered through the engine's message dispatch.
 public class powerup_tests : IDisposable
 {

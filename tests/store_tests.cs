@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 8: the map store, purchases through billing, restoring purchases.
+// The map store, purchases through billing, restoring purchases.
 public class store_tests : IDisposable
 {
 	public store_tests()

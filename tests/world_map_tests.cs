@@ -204,7 +204,7 @@ public static class map_scene
 	}
 }
 
-// Job 3: the world map (logo, intro, player's icon, level stars, counters, scrolling, settings, sound, credits).
+// The world map (logo, intro, player's icon, level stars, counters, scrolling, settings, sound, credits).
 public class world_map_tests : IDisposable
 {
 	public world_map_tests()
