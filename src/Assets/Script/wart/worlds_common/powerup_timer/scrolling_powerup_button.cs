@@ -288,7 +288,7 @@ public class worlds_common_script_scrolling_powerup_button : MonoBehaviour
 
 			GoTweenConfig end_tween = new GoTweenConfig().setEaseType(GoEaseType.Punch).scale(1.05f).setIterations(1, GoLoopType.PingPong);
 						
-			Go.to(((Component)m_transform).transform, 0.5f, end_tween);
+			Go.to(m_transform, 0.5f, end_tween);
 		}
 
 		// auto-disable and -enable the powerup buttons based off of autofire state of the cannon and if they

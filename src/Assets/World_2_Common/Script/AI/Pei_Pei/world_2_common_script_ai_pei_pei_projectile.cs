@@ -75,7 +75,7 @@ public class world_2_common_script_ai_pei_pei_projectile : MonoBehaviour {
     void OnTriggerEnter(Collider collider_info)
     {
         if (collider_info.transform.CompareTag("mining_cart") &&
-            collider_info.transform.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached &&
+            collider_info.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached &&
             !worlds_common_auto_pilot.sm_active)
         {
 			debug_velvevio.log("killed by Pei Pei projectile.",false,false,debug_velvevio.VELVEVIO_ERROR_TYPE.E_UNDEFINED);

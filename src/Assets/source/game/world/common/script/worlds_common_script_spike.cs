@@ -88,12 +88,12 @@ public class worlds_common_script_spike : MonoBehaviour
 		}
 		else if( collider_info.transform.CompareTag( "mining_cart") ) // hit by empty mining cart
 		{
-			if(collider_info.transform.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached)
+			if(collider_info.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached)
 				kill_player = true;
 		}
 		else if( collider_info.transform.CompareTag( "ski_lift") ) // hit by empty ski lift or player waiting for cannon
 		{
-			if(collider_info.transform.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached) // hit by player
+			if(collider_info.transform.GetComponent<worlds_common_script_vehicle>().m_is_player_attached) // hit by player
 			{
 				kill_player = true;
 			}
